@@ -1,0 +1,16 @@
+using CsvHelper;
+using CsvHelper.TypeConversion;
+
+namespace SidusisCoverage.Utils.ConverterCsv
+{
+	/// <summary>
+	/// Always writes an empty field whatever the value, blanking every column it is attached to.
+	/// </summary>
+	public class Test : DefaultTypeConverter
+	{
+		public override string ConvertToString(object value, IWriterRow row, CsvHelper.Configuration.MemberMapData memberMapData)
+		{
+			return string.Empty;
+		}
+	}
+}
