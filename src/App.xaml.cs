@@ -4,7 +4,6 @@ using SidusisCoverage.View;
 using NLog;
 using System.IO.Compression;
 using MahApps.Metro.Controls.Dialogs;
-using System.Data.SqlClient;
 using System.Data.SqlTypes;
 using Microsoft.EntityFrameworkCore;
 
@@ -36,7 +35,7 @@ namespace SidusisCoverage
             // modally, and closing it ends the app.
             if (licenseValid)
             {
-                View.MainView main = new View.MainView
+                MainWindow main = new MainWindow
                 {
                     Title = licenseHelper.LicenseIsDemo ? "DEMO -" + appTitle :
                             licenseHelper.LicenseIsTemporary ? "TYMCZASOWA -" + appTitle : appTitle

@@ -5,10 +5,8 @@ using MahApps.Metro.Controls.Dialogs;
 using Microsoft.Win32;
 using Notifications.Wpf;
 using SidusisCoverage.DAL;
-using SidusisCoverage.Helpers;
+using SidusisCoverage.Helper;
 using SidusisCoverage.Model;
-using SidusisCoverage.Modules.Database;
-using SidusisCoverage.Modules.XML;
 using SidusisCoverage.SQL.MODEL;
 using SidusisCoverage.Utils;
 using SidusisCoverage.ViewModel;
@@ -19,7 +17,6 @@ using System.Configuration;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Runtime.Remoting;
 using System.Runtime.Versioning;
 using System.Threading.Tasks;
 using System.Windows;
@@ -471,7 +468,7 @@ namespace SidusisCoverage
 
         private async void AddressReferenceImport_Click(object sender, RoutedEventArgs e)
         {
-            var filename = WindowDialog.OpenFile();
+            var filename = WindowDialogHelper.OpenFile();
             if (string.IsNullOrEmpty(filename)) return;
             string msg =
                 "Import adresów referencyjnych.\r\n" + filename +
@@ -501,7 +498,7 @@ namespace SidusisCoverage
 
         private async void AdddressReferenceCommunePrepare_Click(object sender, RoutedEventArgs e)
         {
-            filenamePartial = WindowDialog.OpenFile();
+            filenamePartial = WindowDialogHelper.OpenFile();
             // If file selection is cancelled, the toggle is unchecked so the commune list panel
             // stays hidden.
             if (string.IsNullOrEmpty(filenamePartial))
@@ -621,7 +618,7 @@ namespace SidusisCoverage
             // give "REFERENCYJNE--A-B", and no filters give "REFERENCYJNE-".
             string fn = string.IsNullOrEmpty(this.model.CommuneSelected) ? string.Empty : $"-{this.model.CommuneSelected}";
             fn += string.IsNullOrEmpty(this.model.CitySelected) ? string.Empty : $"-{this.model.CitySelected}";
-            var filename = WindowDialog.SaveFile("REFERENCYJNE-" + fn);
+            var filename = WindowDialogHelper.SaveFile("REFERENCYJNE-" + fn);
             if (string.IsNullOrEmpty(filename))
             {
                 NotificationShow(Title, "Nie wybrano pliku do zapisu.", NotificationType.Warning);
@@ -704,7 +701,7 @@ namespace SidusisCoverage
 
         private async void SidusisAddressImport_Click(object sender, RoutedEventArgs e)
         {
-            var filename = WindowDialog.OpenFile();
+            var filename = WindowDialogHelper.OpenFile();
             if (string.IsNullOrEmpty(filename))
             {
                 NotificationShow(Title, $"Nie wybrano pliku z danymi zasiegów (sidusis)", NotificationType.Warning);
@@ -849,7 +846,7 @@ namespace SidusisCoverage
         {
             string fn = string.IsNullOrEmpty(this.model.CommuneSelected) ? string.Empty : $"-{this.model.CommuneSelected}";
             fn += string.IsNullOrEmpty(this.model.CitySelected) ? string.Empty : $"-{this.model.CitySelected}";
-            var filename = WindowDialog.SaveFile("SIDUSIS" + fn);
+            var filename = WindowDialogHelper.SaveFile("SIDUSIS" + fn);
             if (string.IsNullOrEmpty(filename))
             {
                 NotificationShow(Title, "Nie wybrano pliku do zapisu.", NotificationType.Warning);
@@ -877,7 +874,7 @@ namespace SidusisCoverage
         }
         private async void SidusisAddressViewChange_Checked(object sender, RoutedEventArgs e)
         {
-            string msgView = model.AddressReferenceIsHidden == true ? "Tylko nowo dodane adresy." : "Wszystkie adresy sidusis.";
+            string msgView = model.SidusisAddressIsNew == true ? "Tylko nowo dodane adresy." : "Wszystkie adresy sidusis.";
             string msg = "Zmiana widoku adresów sidusis.\r\n" + msgView;
             var controller = await this.ShowProgressAsync("Proszę czekać...", msg);
             controller.Canceled += Progressdialog_Canceled;
@@ -1330,7 +1327,7 @@ namespace SidusisCoverage
         {
             // This opens the default browser on a coordinate search, zoomed to level 18 at the
             // same point.
-            System.Diagnostics.Process.Start($"https://www.openstreetmap.org/search?query={szerokosc}%20{dlugosc}#map=18/{szerokosc}/{dlugosc}");
+            System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo($"https://www.openstreetmap.org/search?query={szerokosc}%20{dlugosc}#map=18/{szerokosc}/{dlugosc}") { UseShellExecute = true });
             return await Task.FromResult(true);
         }
 

@@ -1,6 +1,8 @@
 using Microsoft.EntityFrameworkCore;
 using SidusisCoverage.Model.SQL;
+using SidusisCoverage.Enums;
 using System.Configuration;
+using System.Linq;
 
 namespace SidusisCoverage.Database
 {
@@ -10,6 +12,20 @@ namespace SidusisCoverage.Database
     /// The database file name is fixed; only its folder comes from the DatabaseFolder app setting.
     /// </summary>
     string destination = ConfigurationManager.AppSettings["DatabaseFolder"] + "\\SidusisCoverage2.db3";
+
+    public SidusisCoverageContext()
+    {
+      Database.EnsureCreated();
+    }
+
+    /// <summary>
+    /// Opens another SQLite file (the main window's database) with the same schema.
+    /// </summary>
+    public SidusisCoverageContext(string file)
+    {
+      destination = file;
+      Database.EnsureCreated();
+    }
 
     protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
     {
@@ -26,6 +42,39 @@ namespace SidusisCoverage.Database
         entity.HasKey(e => e.ID);
         entity.ToTable("ADDRESS_DIFFERENCE");
       });
+
+      // Flags that the INSERTs in SqliteQuery leave out are stored as false.
+      foreach (var property in modelBuilder.Model.GetEntityTypes().SelectMany(o => o.GetProperties()).Where(o => o.ClrType == typeof(bool)))
+        property.SetDefaultValue(false);
+
+      // The configuration row and the dictionaries of the SIDUSIS parameters.
+      modelBuilder.Entity<CONFIG>().HasData(new CONFIG { ID = 1 });
+      modelBuilder.Entity<COVERAGE_TYPE>().HasData(
+        new COVERAGE_TYPE { ID = 1, NAME = "rzeczywisty", ISDEFAULT = true },
+        new COVERAGE_TYPE { ID = 2, NAME = "teoretyczny", IS_DEFAULT_A = true });
+      modelBuilder.Entity<MEDIUM_TRANSMISYJNE>().HasData(
+        new MEDIUM_TRANSMISYJNE { ID = 1, NAME = "światłowodowe", TYPE = TECHNOLOGY_TYPE.FIBER, ISDEFAULT = true },
+        new MEDIUM_TRANSMISYJNE { ID = 2, NAME = "kablowe współosiowe miedziane", TYPE = TECHNOLOGY_TYPE.CABLE },
+        new MEDIUM_TRANSMISYJNE { ID = 3, NAME = "radiowe", TYPE = TECHNOLOGY_TYPE.RADIO });
+      modelBuilder.Entity<TECHNOLOGY_FIBER>().HasData(
+        new TECHNOLOGY_FIBER { ID = 1, NAME = "FTTH", ISDEFAULT = true }, new TECHNOLOGY_FIBER { ID = 2, NAME = "FTTB" });
+      modelBuilder.Entity<TECHNOLOGY_CABLE>().HasData(
+        new TECHNOLOGY_CABLE { ID = 1, NAME = "DOCSIS 3.0" }, new TECHNOLOGY_CABLE { ID = 2, NAME = "DOCSIS 3.1" });
+      modelBuilder.Entity<TECHNOLOGY_RADIO>().HasData(
+        new TECHNOLOGY_RADIO { ID = 1, NAME = "LTE" }, new TECHNOLOGY_RADIO { ID = 2, NAME = "WiFi" });
+      modelBuilder.Entity<CAPACITY>().HasData(
+        new CAPACITY { ID = 1, NAME = 1000, TYPE = TECHNOLOGY_TYPE.FIBER, ISDEFAULT_D = true },
+        new CAPACITY { ID = 2, NAME = 300, TYPE = TECHNOLOGY_TYPE.FIBER, ISDEFAULT_U = true },
+        new CAPACITY { ID = 3, NAME = 100, TYPE = TECHNOLOGY_TYPE.FIBER },
+        new CAPACITY { ID = 4, NAME = 1000, TYPE = TECHNOLOGY_TYPE.CABLE },
+        new CAPACITY { ID = 5, NAME = 500, TYPE = TECHNOLOGY_TYPE.CABLE },
+        new CAPACITY { ID = 6, NAME = 50, TYPE = TECHNOLOGY_TYPE.CABLE },
+        new CAPACITY { ID = 7, NAME = 100, TYPE = TECHNOLOGY_TYPE.RADIO },
+        new CAPACITY { ID = 8, NAME = 30, TYPE = TECHNOLOGY_TYPE.RADIO },
+        new CAPACITY { ID = 9, NAME = 10, TYPE = TECHNOLOGY_TYPE.RADIO });
+      modelBuilder.Entity<WHOLESALE>().HasData(
+        new WHOLESALE { ID = 1, NAME = "TAK", VALUE = true, ISDEFAULT_R = true },
+        new WHOLESALE { ID = 2, NAME = "NIE", ISDEFAULT_W = true });
     }
 
     public DbSet<ADDRESS_REFERENCE> ADDRESS_REFERENCE { get; set; }

@@ -81,7 +81,7 @@ namespace SidusisCoverage.View
                 var hyperlink = (Hyperlink)e.OriginalSource;
                 // Opens the link target with the shell's default handler; a missing NavigateUri
                 // ends in the catch below.
-                Process.Start(hyperlink.NavigateUri.AbsoluteUri);
+                Process.Start(new ProcessStartInfo(hyperlink.NavigateUri.AbsoluteUri) { UseShellExecute = true });
             }
             catch (Exception ex)
             {

@@ -3,6 +3,17 @@ using SidusisCoverage.Model.SQL;
 
 namespace SidusisCoverage.Model.REST
 {
+    /// <summary>
+    /// Paging fields of every list response: how many items in all, and the addresses of the
+    /// next and previous pages (null at either end).
+    /// </summary>
+    public class Root
+    {
+        public int count { get; set; }
+        public string next { get; set; }
+        public string previous { get; set; }
+    }
+
     // ADRES ENDPOINT
 
     public class MunicipalitiesResult : Root
