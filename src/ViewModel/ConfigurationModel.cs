@@ -95,7 +95,7 @@ namespace SidusisCoverage.ViewModel
                 context.Remove(OperatorDefault);
                 context.SaveChanges();
             }
-            Operator.Remove(OperatorDefault);
+            Operator = OperatorItemsRead();
             return Task.CompletedTask;
         }
     }

@@ -243,7 +243,7 @@ namespace SidusisCoverage.ViewModel
             using (var context = NewMainContext())
             {
                 var referenced = context.BAZA_ADRESOWA.AsNoTracking().AsEnumerable().Select(AddressKey).ToHashSet();
-                CsvWrite<ZASIEG_SIECI, AddressSidusisWriteMap>(filename, SidusisFiltered(context).Where(o => !referenced.Contains(AddressKey(o))));
+                CsvWrite<ZASIEG_SIECI, AddressSidusisWriteMap>(filename, SidusisFiltered(context).AsEnumerable().Where(o => !referenced.Contains(AddressKey(o))));
             }
         }
 
