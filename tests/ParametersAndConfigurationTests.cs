@@ -2,6 +2,7 @@ using SidusisCoverage.Enums;
 using SidusisCoverage.Model.SQL;
 using SidusisCoverage.ViewModel;
 using System.Linq;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace SidusisCoverage.Tests
@@ -62,7 +63,7 @@ namespace SidusisCoverage.Tests
         }
 
         [Fact]
-        public void OperatorsAreValidatedAndOneIsTheDefault()
+        public async Task OperatorsAreValidatedAndOneIsTheDefault()
         {
             var model = ConfigurationWindowModel(TestData.MainModel(folder).DatabaseFile);
             model.OperatorDefault = new SQL.MODEL.OPERATOR { IDENTYFIKATOR = "BOK" };
@@ -73,12 +74,12 @@ namespace SidusisCoverage.Tests
             model.OperatorDefault.TELEFON = "221234567";
             model.OperatorDefault.ISDEFAULT = true;
             Assert.True(ConfigurationModel.ValidateOperatorModel(model.OperatorDefault, out _));
-            model.OperatorSave().Wait();
+            await model.OperatorSave();
             model.OperatorDefault = new SQL.MODEL.OPERATOR { IDENTYFIKATOR = "SERWIS", EMAIL = "serwis@example.pl", ISDEFAULT = true };
-            model.OperatorSave().Wait();
+            await model.OperatorSave();
             Assert.Equal(new[] { ("BOK", false), ("SERWIS", true) }, model.Operator.Select(o => (o.IDENTYFIKATOR, o.ISDEFAULT)));
 
-            model.OperatorDelete().Wait();
+            await model.OperatorDelete();
             Assert.Equal(new[] { "BOK" }, model.Operator.Select(o => o.IDENTYFIKATOR));
             Assert.Null(TestData.MainModel(folder).OperatorDefault);
         }
