@@ -33,6 +33,8 @@ namespace SidusisCoverage.Tests
             await model.NetworkRangeDeleteErrorSelected(model.DeleteNetworkList[0]);
             Assert.Equal("punkt nie istnieje", model.NetworkFileErrorList.Single().BLAD);
 
+            WindowDialogHelper.Answer = (kind, name) => string.Empty;
+            Assert.StartsWith("NIE WYBRANO PLIKU", await model.ErrorListSave());
             string saved = Path.Combine(TestData.Folder(), "errors.csv");
             string suggested = null;
             WindowDialogHelper.Answer = (kind, name) => { suggested = name; return saved; };

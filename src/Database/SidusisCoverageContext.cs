@@ -2,6 +2,7 @@ using Microsoft.EntityFrameworkCore;
 using SidusisCoverage.Model.SQL;
 using SidusisCoverage.Enums;
 using System.Configuration;
+using System.IO;
 using System.Linq;
 
 namespace SidusisCoverage.Database
@@ -15,7 +16,7 @@ namespace SidusisCoverage.Database
 
     public SidusisCoverageContext()
     {
-      Database.EnsureCreated();
+      Create();
     }
 
     /// <summary>
@@ -24,6 +25,17 @@ namespace SidusisCoverage.Database
     public SidusisCoverageContext(string file)
     {
       destination = file;
+      Create();
+    }
+
+    /// <summary>
+    /// On first use the folder, the file and its tables are created.
+    /// </summary>
+    private void Create()
+    {
+      string folder = Path.GetDirectoryName(destination);
+      if (!string.IsNullOrEmpty(folder))
+        Directory.CreateDirectory(folder);
       Database.EnsureCreated();
     }
 
