@@ -2,7 +2,6 @@ using SidusisCoverage.Helper;
 using SidusisCoverage.ViewModel;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -16,11 +15,9 @@ namespace SidusisCoverage.Tests
         {
             SidusisServerFixture.Start();
             var model = new ImportRangeViewModel();
-            // As MetroWindow_Loaded starts the two reads; they fill the lists when the answers come.
+            // As MetroWindow_Loaded reads the two lists.
             await Task.Run(() => model.ImportNetworkRangeRead());
             await Task.Run(() => model.DeleteNetworkRangeRead());
-            for (int i = 0; i < 100 && (model.ImportNetworkList.Count == 0 || model.DeleteNetworkList.Count == 0); i++)
-                Thread.Sleep(50);
             Assert.Equal(new[] { 2, 1 }, model.ImportNetworkList.Select(o => o.pk));
             Assert.Single(model.DeleteNetworkList);
             Assert.Equal("http://127.0.0.1:5081/media/SIDUSIS-2026-11.csv", model.ImportNetworkList[0].file);

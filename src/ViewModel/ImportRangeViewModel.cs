@@ -82,9 +82,9 @@ namespace SidusisCoverage.ViewModel
 
         #region methods
         /// <summary>
-        /// Returns before the request completes; the list is swapped in when the response arrives.
+        /// Completes when the list is swapped in; a failed request throws to the caller.
         /// </summary>
-        internal async void ImportNetworkRangeRead()
+        internal async Task ImportNetworkRangeRead()
         {
             Model.REST.Roots.NetworkRangeImportRoot range =
                 await Client.RestClient.NetworkRangeImport("api/import_network_ranges/");
@@ -92,7 +92,7 @@ namespace SidusisCoverage.ViewModel
             ImportNetworkList = new ObservableCollection<Model.REST.Json.NetworkRangeImportJson>(
                 range.results.OrderByDescending(o => o.pk));
         }
-        internal async void DeleteNetworkRangeRead()
+        internal async Task DeleteNetworkRangeRead()
         {
             Model.REST.Roots.NetworkRangeDeleteRoot range =
                 await Client.RestClient.NetworkRangeDelete("api/delete_network_ranges/");
