@@ -38,6 +38,21 @@ namespace SidusisCoverage.Tests
         }
 
         [Fact]
+        public void APointCoversAnAddressWhateverItsCodePaddingAndHouseNumberCase()
+        {
+            var model = TestData.MainModel(folder);
+            model.AddressReferenceImport(TestData.Write(folder, "ref.csv", new[] { TestData.ReferenceHeader,
+                "1432042,Izabelin,0005090,Izabelin B,11960,Kasztanowa,1A,52.3,20.81",
+                "1432042,Izabelin,0005090,Izabelin B,,,7,52.3,20.81" }));
+            var coverage = TestData.Coverage.Take(2).ToList();
+            coverage.Add(coverage[1].Replace("ZAS1", "ZAS2").Replace(",11960,1,", ",,7,"));
+            coverage[1] = coverage[1].Replace(",11960,1,", ",11960,1 a,");
+            model.SidusisAddressImport(TestData.Write(folder, "cov.csv", coverage.ToArray()));
+            model.RefreshData(DATA_TYPE.DIFFERENCE);
+            Assert.Empty(model.NotNetworkCoverageList);
+        }
+
+        [Fact]
         public void HiddenAddressesLeaveTheDifferences()
         {
             var model = Loaded();

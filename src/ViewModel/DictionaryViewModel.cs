@@ -7,11 +7,9 @@ using SidusisCoverage.Helper.Csv.Maps;
 using SidusisCoverage.Model.SQL;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 
 namespace SidusisCoverage.ViewModel
@@ -21,7 +19,7 @@ namespace SidusisCoverage.ViewModel
     /// (CONFIG.API_IS_USE) or from the reference-address files. What is ticked is stored in the
     /// TERYT tables with its parent's code and shown under "Wybrane ...".
     /// </summary>
-    public class DictionaryViewModel : INotifyPropertyChanged
+    public class DictionaryViewModel : NotifyModel
     {
         /// <summary>
         /// The voivodeships of TERYT, for the reference files, which name none.
@@ -354,13 +352,5 @@ namespace SidusisCoverage.ViewModel
             }
         }
         #endregion
-
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        private void Set<T>(ref T field, T value, [CallerMemberName] string name = null)
-        {
-            field = value;
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
-        }
     }
 }

@@ -275,20 +275,13 @@ namespace SidusisCoverage.ViewModel
         /// </summary>
         public void RefreshData(DATA_TYPE type)
         {
-            if (type == DATA_TYPE.ALL || type == DATA_TYPE.ADDRESS_AND_SIDUSIS)
-            {
-                RefreshData(DATA_TYPE.ADDRESS);
-                RefreshData(DATA_TYPE.SIDUSIS);
-                if (type == DATA_TYPE.ALL) RefreshData(DATA_TYPE.DIFFERENCE);
-                return;
-            }
             using (var context = NewMainContext())
             {
-                if (type == DATA_TYPE.ADDRESS)
+                if (type == DATA_TYPE.ADDRESS || type == DATA_TYPE.ADDRESS_AND_SIDUSIS || type == DATA_TYPE.ALL)
                     BazaAdresowaList = new ObservableCollection<BAZA_ADRESOWA>(Filtered(context.BAZA_ADRESOWA).Where(o => !AddressReferenceIsHidden || o.ISHIDDEN));
-                if (type == DATA_TYPE.SIDUSIS)
+                if (type == DATA_TYPE.SIDUSIS || type == DATA_TYPE.ADDRESS_AND_SIDUSIS || type == DATA_TYPE.ALL)
                     NetworkCoverageList = new ObservableCollection<ZASIEG_SIECI>(SidusisFiltered(context));
-                if (type == DATA_TYPE.DIFFERENCE)
+                if (type == DATA_TYPE.DIFFERENCE || type == DATA_TYPE.ALL)
                     NotNetworkCoverageList = new ObservableCollection<BAZA_ADRESOWA>(NotCovered(context));
                 FilterListsRead(context);
             }

@@ -5,10 +5,8 @@ using SidusisCoverage.Model.REST.Json;
 using SidusisCoverage.Model.SQL;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 
 namespace SidusisCoverage.ViewModel
@@ -17,16 +15,16 @@ namespace SidusisCoverage.ViewModel
     /// Screen View/OperatorView: representatives of the operator, stored locally and sent to the
     /// SIDUSIS server. A representative with ONLINEID 0 is only local.
     /// </summary>
-    public class OperatorViewModel : INotifyPropertyChanged
+    public class OperatorViewModel : NotifyModel
     {
         private ObservableCollection<OPERATOR> operatorList = new ObservableCollection<OPERATOR>();
         private OPERATOR operatorDefault;
         private bool isEdit;
 
         public CONFIG Configuration { get; set; }
-        public ObservableCollection<OPERATOR> OperatorList { get => operatorList; set { operatorList = value; OnPropertyChanged(); } }
-        public OPERATOR OperatorDefault { get => operatorDefault; set { operatorDefault = value; OnPropertyChanged(); } }
-        public bool IsEdit { get => isEdit; set { isEdit = value; OnPropertyChanged(); } }
+        public ObservableCollection<OPERATOR> OperatorList { get => operatorList; set => Set(ref operatorList, value); }
+        public OPERATOR OperatorDefault { get => operatorDefault; set => Set(ref operatorDefault, value); }
+        public bool IsEdit { get => isEdit; set => Set(ref isEdit, value); }
 
         public ObservableCollection<OPERATOR> OperatorItemsRead()
         {
@@ -94,13 +92,6 @@ namespace SidusisCoverage.ViewModel
                 SqliteQuery.RepresentativeInsert(answer);
             }
             OperatorList = OperatorItemsRead();
-        }
-
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        protected void OnPropertyChanged([CallerMemberName] string name = null)
-        {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
         }
     }
 }

@@ -3,9 +3,7 @@ using SidusisCoverage.Database;
 using SidusisCoverage.Model.SQL;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.Linq;
-using System.Runtime.CompilerServices;
 
 namespace SidusisCoverage.ViewModel
 {
@@ -13,7 +11,7 @@ namespace SidusisCoverage.ViewModel
     /// The dictionaries of the SIDUSIS parameters and the chosen value of each. The defaults are
     /// the rows flagged in the database; DictionarySave stores the chosen ones as the defaults.
     /// </summary>
-    public abstract class SidusisDictionaryModel : INotifyPropertyChanged
+    public abstract class SidusisDictionaryModel : NotifyModel
     {
         private List<CAPACITY> capacity = new List<CAPACITY>();
         private ObservableCollection<MEDIUM_TRANSMISYJNE> transmissionMedia;
@@ -115,19 +113,6 @@ namespace SidusisCoverage.ViewModel
                 context.UpdateRange(TransmissionMedia.Concat<object>(Technology).Concat(CoverageType).Concat(ServiceWholesale).Concat(capacity));
                 context.SaveChanges();
             }
-        }
-
-        public event PropertyChangedEventHandler PropertyChanged;
-
-        protected void OnPropertyChanged([CallerMemberName] string name = null)
-        {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
-        }
-
-        protected void Set<T>(ref T field, T value, [CallerMemberName] string name = null)
-        {
-            field = value;
-            OnPropertyChanged(name);
         }
     }
 }
