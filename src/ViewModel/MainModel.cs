@@ -218,7 +218,7 @@ namespace SidusisCoverage.ViewModel
         /// The place an address names by its codes: city, street and house number. A point covers
         /// an address when both give the same key.
         /// </summary>
-        private static string AddressKey(IADDRESS address) =>
+        private static string AddressKey(ADDRESS_POINT address) =>
             $"{Code(address.KOD_MIEJSCOWOSC)}|{Code(address.KOD_ULICA)}|{address.NR_DOMU?.Replace(" ", string.Empty).ToUpperInvariant()}";
 
         /// <summary>
@@ -257,7 +257,7 @@ namespace SidusisCoverage.ViewModel
         #endregion
 
         #region filters and lists
-        private IQueryable<T> Filtered<T>(IQueryable<T> query) where T : class, IADDRESS
+        private IQueryable<T> Filtered<T>(IQueryable<T> query) where T : ADDRESS_POINT
         {
             query = query.AsNoTracking();
             if (!string.IsNullOrEmpty(CommuneSelected)) query = query.Where(o => o.GMINA == CommuneSelected);

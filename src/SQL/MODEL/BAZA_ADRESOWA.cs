@@ -7,18 +7,8 @@ namespace SidusisCoverage.SQL.MODEL
     /// differences and the saved file.
     /// </summary>
     [Index(nameof(GMINA), nameof(MIEJSCOWOSC), nameof(ULICA))]
-    public class BAZA_ADRESOWA : IADDRESS
+    public class BAZA_ADRESOWA : ADDRESS_POINT
     {
-        public int ID { get; set; }
-        public string GMINA { get; set; }
-        public string KOD_GMINY { get; set; }
-        public string MIEJSCOWOSC { get; set; }
-        public string KOD_MIEJSCOWOSC { get; set; }
-        public string ULICA { get; set; }
-        public string KOD_ULICA { get; set; }
-        public string NR_DOMU { get; set; }
-        public decimal SZEROKOSC { get; set; }
-        public decimal DLUGOSC { get; set; }
         public bool ISHIDDEN { get; set; }
     }
 }

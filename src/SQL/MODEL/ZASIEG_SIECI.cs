@@ -3,20 +3,10 @@ namespace SidusisCoverage.SQL.MODEL
     /// <summary>
     /// Coverage point of the SIDUSIS file. IS_NEW marks points added since the last export.
     /// </summary>
-    public class ZASIEG_SIECI : IADDRESS
+    public class ZASIEG_SIECI : ADDRESS_POINT
     {
-        public int ID { get; set; }
         public string DANE_TYP { get; set; }
         public string IDENTYFIKATOR { get; set; }
-        public string GMINA { get; set; }
-        public string KOD_GMINY { get; set; }
-        public string MIEJSCOWOSC { get; set; }
-        public string KOD_MIEJSCOWOSC { get; set; }
-        public string ULICA { get; set; }
-        public string KOD_ULICA { get; set; }
-        public string NR_DOMU { get; set; }
-        public decimal SZEROKOSC { get; set; }
-        public decimal DLUGOSC { get; set; }
         public string MEDIUM_TRANS { get; set; }
         public string TECHNOLOGIA { get; set; }
         public int DOWNLINK { get; set; }
