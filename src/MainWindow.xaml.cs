@@ -81,8 +81,7 @@ namespace SidusisCoverage
         /// <returns></returns>
         private async Task<int> AddressReferenceSave(string filename)
         {
-            model.AddressReferenceSave(filename);
-            return await Task.FromResult(model.BazaAdresowaList.Count);
+            return await Task.FromResult(model.AddressReferenceSave(filename));
         }
         private async Task<int> AddressReferenceHiddenRestore(List<BAZA_ADRESOWA> items)
         {
@@ -150,11 +149,11 @@ namespace SidusisCoverage
         {
             // The order matters: write the CSV, compress it, and only then clear the new-record
             // marks. Clearing them first would leave new points out of views based on IS_NEW.
-            model.SidusisAddressSave(filename);
+            int count = model.SidusisAddressSave(filename);
             Utils.Utils.CompressFile(filename);
             model.SidusisAddressUpdateNew(filename);
             model.RefreshData(DATA_TYPE.SIDUSIS);
-            return await Task.FromResult(model.NetworkCoverageList.Count);
+            return await Task.FromResult(count);
         }
 
         private async Task<int> SidusisAddressDeleteItems(List<ZASIEG_SIECI> items)
@@ -1250,7 +1249,25 @@ namespace SidusisCoverage
 
         private void dataGridScope_CurrentCellEndEdit(object sender, Syncfusion.UI.Xaml.Grid.CurrentCellEndEditEventArgs e)
         {
-
+            // The edited row is found as in CurrentCellDropDownSelectionChanged and stored as
+            // "Aktualizuj parametry" stores it.
+            var rowIndex = e.RowColumnIndex.RowIndex;
+            if (rowIndex < 0)
+                return;
+            var displayElement = (dataGridScope.View.GroupDescriptions.Count != 0) ?
+                dataGridScope.View.TopLevelGroup.DisplayElements[rowIndex]
+                : dataGridScope.View.Records[rowIndex];
+            if (!((Syncfusion.Data.NodeEntry)displayElement).IsRecords)
+                return;
+            try
+            {
+                model.SidusisAddressUpdate(new List<ZASIEG_SIECI> { (ZASIEG_SIECI)((Syncfusion.Data.RecordEntry)displayElement).Data });
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex);
+                NotificationShow(Title, $"Błąd:\r\n{ex.Message}\r\nSzczegółowe dane w pliku logu.", NotificationType.Error);
+            }
         }
 
         /// <summary>

@@ -84,10 +84,11 @@ namespace SidusisCoverage.Tests
             model.SidusisAddressIsNew = true;
             model.RefreshData(DATA_TYPE.SIDUSIS);
             Assert.Equal(new[] { "ZAS4" }, model.NetworkCoverageList.Select(o => o.IDENTYFIKATOR));
+            Assert.Equal(1, model.SidusisAddressSave(Path.Combine(folder, "SIDUSIS-NEW.csv")));
 
             model.SidusisAddressIsNew = false;
             string export = Path.Combine(folder, "SIDUSIS.csv");
-            model.SidusisAddressSave(export);
+            Assert.Equal(4, model.SidusisAddressSave(export));
             string zip = Utils.Utils.CompressFile(export);
             model.SidusisAddressUpdateNew(export);
 

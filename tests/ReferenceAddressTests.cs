@@ -77,6 +77,24 @@ namespace SidusisCoverage.Tests
         }
 
         [Fact]
+        public void AChangeOfTheCommuneOrCityClearsTheChoiceUnderIt()
+        {
+            var model = TestData.MainModel(folder);
+            model.CommuneSelected = "Izabelin";
+            model.CitySelected = "Izabelin B";
+            model.StreetSelected = "Kasztanowa";
+            model.CommuneSelected = "Izabelin";
+            Assert.Equal(("Izabelin B", "Kasztanowa"), (model.CitySelected, model.StreetSelected));
+
+            model.CommuneSelected = "Łomianki";
+            Assert.Equal((null, null), (model.CitySelected, model.StreetSelected));
+            model.CitySelected = "Łomianki";
+            model.StreetSelected = "Warszawska";
+            model.CitySelected = null;
+            Assert.Null(model.StreetSelected);
+        }
+
+        [Fact]
         public void HiddenAddressesShowOnlyUnderTheToggleAndAreRestored()
         {
             var model = TestData.MainModel(folder);
@@ -89,7 +107,7 @@ namespace SidusisCoverage.Tests
             model.RefreshData(DATA_TYPE.ADDRESS);
             Assert.Equal(2, model.BazaAdresowaList.Count);
             string saved = Path.Combine(folder, "saved.csv");
-            model.AddressReferenceSave(saved);
+            Assert.Equal(3, model.AddressReferenceSave(saved));
             Assert.Equal(4, File.ReadAllLines(saved).Length);
 
             Assert.Equal(1, model.AddressReferenceHiddenRestore(model.BazaAdresowaList.Take(1).ToList()));

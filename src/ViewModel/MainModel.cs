@@ -49,8 +49,10 @@ namespace SidusisCoverage.ViewModel
         public List<string> CommuneList { get => communeList; set => Set(ref communeList, value); }
         public List<string> CityList { get => cityList; set => Set(ref cityList, value); }
         public List<string> StreetList { get => streetList; set => Set(ref streetList, value); }
-        public string CommuneSelected { get => communeSelected; set => Set(ref communeSelected, value); }
-        public string CitySelected { get => citySelected; set => Set(ref citySelected, value); }
+        /// <summary>The chosen commune; a change clears the city and the street chosen under it.</summary>
+        public string CommuneSelected { get => communeSelected; set { if (value == communeSelected) return; Set(ref communeSelected, value); CitySelected = null; } }
+        /// <summary>The chosen city; a change clears the street chosen under it.</summary>
+        public string CitySelected { get => citySelected; set { if (value == citySelected) return; Set(ref citySelected, value); StreetSelected = null; } }
         public string StreetSelected { get => streetSelected; set => Set(ref streetSelected, value); }
         /// <summary>"Tylko ukryte": the reference list shows only hidden addresses.</summary>
         public bool AddressReferenceIsHidden { get => addressReferenceIsHidden; set => Set(ref addressReferenceIsHidden, value); }
@@ -72,14 +74,19 @@ namespace SidusisCoverage.ViewModel
             }
         }
 
-        private static void CsvWrite<T, TMap>(string filename, IEnumerable<T> records) where TMap : ClassMap<T>
+        /// <summary>
+        /// Writes the records and returns how many were written.
+        /// </summary>
+        private static int CsvWrite<T, TMap>(string filename, IEnumerable<T> records) where TMap : ClassMap<T>
         {
+            var list = records.ToList();
             using (var writer = new StreamWriter(filename))
             using (var csv = new CsvWriter(writer, csvConfiguration))
             {
                 csv.Context.RegisterClassMap<TMap>();
-                csv.WriteRecords(records);
+                csv.WriteRecords(list);
             }
+            return list.Count;
         }
 
         private int Insert<T>(IEnumerable<T> records) where T : class
@@ -120,12 +127,12 @@ namespace SidusisCoverage.ViewModel
             Insert(CsvRead<BAZA_ADRESOWA, AddressReferenceWriteMap>(filename).Where(o => communes.Contains(o.GMINA)));
 
         /// <summary>
-        /// Writes the addresses under the current filters, hidden ones left out.
+        /// Writes the addresses under the current filters, hidden ones left out; returns how many.
         /// </summary>
-        public void AddressReferenceSave(string filename)
+        public int AddressReferenceSave(string filename)
         {
             using (var context = NewMainContext())
-                CsvWrite<BAZA_ADRESOWA, AddressReferenceWriteMap>(filename, Filtered(context.BAZA_ADRESOWA).Where(o => !o.ISHIDDEN));
+                return CsvWrite<BAZA_ADRESOWA, AddressReferenceWriteMap>(filename, Filtered(context.BAZA_ADRESOWA).Where(o => !o.ISHIDDEN));
         }
 
         private int Hide(IEnumerable<BAZA_ADRESOWA> items, bool hidden)
@@ -193,12 +200,12 @@ namespace SidusisCoverage.ViewModel
         }
 
         /// <summary>
-        /// Writes the points under the current filters in the coverage format.
+        /// Writes the points under the current filters in the coverage format; returns how many.
         /// </summary>
-        public void SidusisAddressSave(string filename)
+        public int SidusisAddressSave(string filename)
         {
             using (var context = NewMainContext())
-                CsvWrite<ZASIEG_SIECI, AddressSidusisWriteMap>(filename, SidusisFiltered(context));
+                return CsvWrite<ZASIEG_SIECI, AddressSidusisWriteMap>(filename, SidusisFiltered(context));
         }
 
         /// <summary>

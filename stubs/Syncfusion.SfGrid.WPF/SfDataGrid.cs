@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
+using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Markup;
@@ -35,13 +36,21 @@ namespace Syncfusion.UI.Xaml.Grid
 
         public void ClearSelections(bool exceptCurrentRow) => UnselectAll();
 
+        /// <summary>
+        /// The grid's events are raised once the cell's binding has written the edited value to the
+        /// row: the DataGrid writes it after this method, so they wait for the dispatcher.
+        /// </summary>
         protected override void OnCellEditEnding(DataGridCellEditEndingEventArgs e)
         {
             base.OnCellEditEnding(e);
             var index = new RowColumnIndex { RowIndex = Items.IndexOf(e.Row.Item), ColumnIndex = Columns.IndexOf(e.Column) };
-            if (e.EditingElement is ComboBox)
-                CurrentCellDropDownSelectionChanged?.Invoke(this, new CurrentCellDropDownSelectionChangedEventArgs { RowColumnIndex = index });
-            CurrentCellEndEdit?.Invoke(this, new CurrentCellEndEditEventArgs { RowColumnIndex = index });
+            bool dropDown = e.EditingElement is ComboBox;
+            Dispatcher.BeginInvoke(() =>
+            {
+                if (dropDown)
+                    CurrentCellDropDownSelectionChanged?.Invoke(this, new CurrentCellDropDownSelectionChangedEventArgs { RowColumnIndex = index });
+                CurrentCellEndEdit?.Invoke(this, new CurrentCellEndEditEventArgs { RowColumnIndex = index });
+            });
         }
     }
 
@@ -82,6 +91,22 @@ namespace Syncfusion.UI.Xaml.Grid
         private string mappingName;
         public string MappingName { get => mappingName; set { mappingName = value; SelectedValueBinding = new Binding(value); } }
         public string HeaderText { get => Header as string; set => Header = value; }
+
+        protected override FrameworkElement GenerateElement(DataGridCell cell, object dataItem) => WithItems(base.GenerateElement(cell, dataItem));
+
+        protected override FrameworkElement GenerateEditingElement(DataGridCell cell, object dataItem) => WithItems(base.GenerateEditingElement(cell, dataItem));
+
+        /// <summary>
+        /// A column is not in the visual tree, so a binding of its ItemsSource (such as one with
+        /// ElementName) is applied to the drop-down of the cell, which is.
+        /// </summary>
+        private FrameworkElement WithItems(FrameworkElement element)
+        {
+            var binding = BindingOperations.GetBindingBase(this, ItemsSourceProperty);
+            if (binding != null && element is ComboBox comboBox)
+                comboBox.SetBinding(ItemsControl.ItemsSourceProperty, binding);
+            return element;
+        }
     }
 
     public class GridTemplateColumn : DataGridTemplateColumn
