@@ -1212,7 +1212,9 @@ namespace SidusisCoverage
                     if (!Directory.Exists(folder))
                         Directory.CreateDirectory(folder);
                     // Backups are named by the current date with overwrite enabled. Several closes
-                    // on the same day keep only the last copy.
+                    // on the same day keep only the last copy. Closing the pooled connections first
+                    // moves what the write-ahead log holds into the database file.
+                    Microsoft.Data.Sqlite.SqliteConnection.ClearAllPools();
                     File.Copy(destination, Path.Combine(folder, $"SIDUSIS-{DateTime.Now.ToShortDateString()}.db"), true);
                 }
                 // This shuts the application down after the backup attempt. Any other open windows

@@ -57,6 +57,10 @@ namespace SidusisCoverage.Tests
         {
             var model = Loaded();
             Assert.Equal(1, model.DifferenceItemsDelete(model.NotNetworkCoverageList.Where(o => o.NR_DOMU == "12").ToList()));
+            Assert.Equal(new[] { "2", "2" }, model.NotNetworkCoverageList.Select(o => o.NR_DOMU));
+            string missing = Path.Combine(folder, "ROZNICA.csv");
+            model.DifferenceSave(missing);
+            Assert.Equal(3, File.ReadAllLines(missing).Length);
             model.RefreshData(DATA_TYPE.DIFFERENCE);
             Assert.Equal(new[] { "2", "2" }, model.NotNetworkCoverageList.Select(o => o.NR_DOMU));
         }

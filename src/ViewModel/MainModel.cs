@@ -145,9 +145,15 @@ namespace SidusisCoverage.ViewModel
         public int AddressReferenceHiddenRestore(List<BAZA_ADRESOWA> items) => Hide(items, false);
 
         /// <summary>
-        /// Hides the addresses, so they leave the differences.
+        /// Hides the addresses, so they leave the differences, and takes them off the list of them.
         /// </summary>
-        public int DifferenceItemsDelete(List<BAZA_ADRESOWA> items) => Hide(items, true);
+        public int DifferenceItemsDelete(List<BAZA_ADRESOWA> items)
+        {
+            int count = Hide(items, true);
+            var ids = items.Select(o => o.ID).ToHashSet();
+            NotNetworkCoverageList = new ObservableCollection<BAZA_ADRESOWA>(NotNetworkCoverageList.Where(o => !ids.Contains(o.ID)));
+            return count;
+        }
         #endregion
 
         #region coverage points
