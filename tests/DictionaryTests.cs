@@ -13,8 +13,9 @@ namespace SidusisCoverage.Tests
     {
         public DictionaryTests() => TestData.NewSecondDatabase();
 
-        [Fact]
-        public async Task FromTheServerTickedItemsAreStoredWithTheirParentsAndUntickingDropsTheirChildren()
+        /// <summary>From the server, as the check boxes store them: a voivodeship, the county 1432, its first
+        /// municipality, its city and the city's street.</summary>
+        private static async Task<DictionaryViewModel> TickedDownToAStreet()
         {
             SidusisServerFixture.Start();
             var model = new DictionaryViewModel();
@@ -39,7 +40,15 @@ namespace SidusisCoverage.Tests
             await model.GetStreets();
             await model.CityAdd(city);
             await model.StreetAdd(model.Streets.Single());
+            return model;
+        }
 
+        [Fact]
+        public async Task FromTheServerTickedItemsAreStoredWithTheirParentsAndUntickingDropsTheirChildren()
+        {
+            var model = await TickedDownToAStreet();
+            var voivodeship = model.Voivodeships[0];
+            var county = model.Counties.Single(o => o.CODE == 1432);
             Assert.Equal((14, 1432), (model.SelectedCounties.Single().VOIDESHIP_CODE, model.SelectedMunicipalities.Single().COUNTIES_CODE));
             Assert.Equal((14, 1432042, 5090), (model.SelectedMunicipalities.Single().VOIVODESHIP_CODE, model.SelectedCities.Single().MUNICIPALITY_CODE, model.SelectedStreets.Single().CITY_CODE));
 
@@ -58,6 +67,23 @@ namespace SidusisCoverage.Tests
 
             await model.VoivodeshipDelete(voivodeship);
             Assert.Empty(model.SelectedVoivodeships);
+        }
+
+        [Fact]
+        public async Task AStreetIsStoredOnceAndARemovalLeavesTickedOnlyWhatIsStored()
+        {
+            var model = await TickedDownToAStreet();
+            // As the street list, built again when its city is ticked, raises Checked again.
+            await model.StreetAdd(model.Streets.Single());
+            Assert.Single(model.SelectedStreets);
+
+            await model.CountyDelete(model.SelectedCounties.Single());
+            Assert.Equal(new[] { true, false }, model.Voivodeships.Select(o => o.ISSELECTED));
+            Assert.DoesNotContain(model.Counties, o => o.ISSELECTED);
+            Assert.Empty(model.Municipalities);
+            Assert.Empty(model.Cities);
+            Assert.Empty(model.Streets);
+            Assert.Equal((0, 0, 0), (model.SelectedMunicipalities.Count, model.SelectedCities.Count, model.SelectedStreets.Count));
         }
 
         [Fact]

@@ -22,6 +22,10 @@ namespace SidusisCoverage.Tests
             model.Configuration = ConfigurationHelper.ConfigurationRead();
             Assert.False(ConfigurationViewModel.ValidateModel(model.Configuration, out string errors));
             Assert.Contains("ZAS", errors);
+            // As the screen's fields set them.
+            model.Configuration.IDENTIFIKATOR_PREFIX = "ZAS";
+            model.Configuration.OPERATOR_TEXT = "BOK";
+            Assert.True(ConfigurationViewModel.ValidateModel(model.Configuration, out _));
 
             WindowDialogHelper.Answer = (kind, instruction) => kind == "folder" ? "/dane/" + instruction : null;
             try
@@ -40,6 +44,7 @@ namespace SidusisCoverage.Tests
 
             var reopened = new ConfigurationViewModel { Configuration = ConfigurationHelper.ConfigurationRead() };
             Assert.Equal(("/dane/adresy", "/dane/kopie bazy"), (reopened.Configuration.FOLDER_REFERENCE, reopened.Configuration.BACKUP_FOLDER));
+            Assert.Equal(("ZAS", "BOK"), (reopened.Configuration.IDENTIFIKATOR_PREFIX, reopened.Configuration.OPERATOR_TEXT));
             Assert.Equal(("LTE", "radiowe", 100), (reopened.TechnologyDefault.NAME, reopened.TransmissionMediaDefault.NAME, reopened.DownlinkDefault.NAME));
         }
 
@@ -52,12 +57,13 @@ namespace SidusisCoverage.Tests
             Assert.False(OperatorViewModel.ValidateOperatorModel(model.OperatorDefault, out string errors));
             Assert.Equal("EMAIL LUB TELEFON - WYMAGANE", errors);
 
-            foreach (var item in new[] { new OPERATOR { IDENTYFIKATOR = "BOK-1", EMAIL = "bok@example.pl, biuro@example.pl" },
+            foreach (var item in new[] { new OPERATOR { IDENTYFIKATOR = "BOK-1", EMAIL = "bok@example.pl, biuro@example.pl", ISDEFAULT = true },
                 new OPERATOR { IDENTYFIKATOR = "BOK-2", TELEFON = "221234567", ISDEFAULT = true } })
             {
                 model.OperatorDefault = item;
                 await model.OperatorSave();
             }
+            Assert.Equal(new[] { false, true }, model.OperatorList.Select(o => o.ISDEFAULT));
             await model.RepresentativeSendApi(model.OperatorList.ToList());
             Assert.All(model.OperatorList, o => Assert.NotEqual(0, o.ONLINEID));
             var online = (await RestClient.Representatives()).results.Where(o => o.IDENTYFIKATOR.StartsWith("BOK-")).ToList();

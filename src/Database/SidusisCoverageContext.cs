@@ -10,7 +10,8 @@ namespace SidusisCoverage.Database
   public class SidusisCoverageContext : DbContext
   {
     /// <summary>
-    /// The database file name is fixed; only its folder comes from the DatabaseFolder app setting.
+    /// SidusisCoverage2.db3 in the folder of the DatabaseFolder app setting, unless the (string file)
+    /// constructor names another file.
     /// </summary>
     string destination = ConfigurationManager.AppSettings["DatabaseFolder"] + "\\SidusisCoverage2.db3";
 
@@ -41,7 +42,7 @@ namespace SidusisCoverage.Database
 
     protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
     {
-      // Runs for every context instance, so each one opens the same SQLite file.
+      // Runs for every context instance, and opens the SQLite file that instance was given.
       optionsBuilder.UseSqlite($"Data Source={destination}");
     }
 
@@ -54,6 +55,9 @@ namespace SidusisCoverage.Database
         entity.HasKey(e => e.ID);
         entity.ToTable("ADDRESS_DIFFERENCE");
       });
+
+      // A street's CODE may stand in other cities, but once in each (INSERT OR IGNORE relies on it).
+      modelBuilder.Entity<TERYT_STREET>().HasIndex(e => new { e.CODE, e.CITY_CODE }).IsUnique();
 
       // Flags that the INSERTs in SqliteQuery leave out are stored as false.
       foreach (var property in modelBuilder.Model.GetEntityTypes().SelectMany(o => o.GetProperties()).Where(o => o.ClrType == typeof(bool)))

@@ -5,6 +5,7 @@ using SidusisCoverage.Database;
 using SidusisCoverage.Enums;
 using SidusisCoverage.Helper.Csv.Maps;
 using SidusisCoverage.Model.SQL;
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Globalization;
@@ -27,6 +28,11 @@ namespace SidusisCoverage.ViewModel
         private static readonly string[] voivodeshipNames = { "DOLNOŚLĄSKIE", "KUJAWSKO-POMORSKIE", "LUBELSKIE", "LUBUSKIE",
             "ŁÓDZKIE", "MAŁOPOLSKIE", "MAZOWIECKIE", "OPOLSKIE", "PODKARPACKIE", "PODLASKIE", "POMORSKIE", "ŚLĄSKIE",
             "ŚWIĘTOKRZYSKIE", "WARMIŃSKO-MAZURSKIE", "WIELKOPOLSKIE", "ZACHODNIOPOMORSKIE" };
+
+        /// <summary>
+        /// The levels of the dictionary, from the top.
+        /// </summary>
+        private static readonly DATA_TYPE[] levels = { DATA_TYPE.TERYT, DATA_TYPE.COUNTY, DATA_TYPE.MUNICIPALITY, DATA_TYPE.CITY, DATA_TYPE.STREET };
 
         private ObservableCollection<TERYT_VOIVODESHIP> voivodeships = new ObservableCollection<TERYT_VOIVODESHIP>();
         private ObservableCollection<TERYT_COUNTY> counties = new ObservableCollection<TERYT_COUNTY>();
@@ -276,8 +282,8 @@ namespace SidusisCoverage.ViewModel
         {
             using (var context = new SidusisCoverageContext())
                 context.TERYT_VOIVODESHIP.Where(o => o.CODE == item.CODE).ExecuteDelete();
-            foreach (var o in Voivodeships.Where(o => o.CODE == item.CODE)) o.ISSELECTED = false;
             Cascade();
+            TicksRead(DATA_TYPE.TERYT);
             return Task.CompletedTask;
         }
 
@@ -285,8 +291,8 @@ namespace SidusisCoverage.ViewModel
         {
             using (var context = new SidusisCoverageContext())
                 context.TERYT_COUNTY.Where(o => o.CODE == item.CODE).ExecuteDelete();
-            foreach (var o in Counties.Where(o => o.CODE == item.CODE)) o.ISSELECTED = false;
             Cascade();
+            TicksRead(DATA_TYPE.COUNTY);
             return Task.CompletedTask;
         }
 
@@ -294,8 +300,8 @@ namespace SidusisCoverage.ViewModel
         {
             using (var context = new SidusisCoverageContext())
                 context.TERYT_MUNICIPALITY.Where(o => o.CODE == item.CODE).ExecuteDelete();
-            foreach (var o in Municipalities.Where(o => o.CODE == item.CODE)) o.ISSELECTED = false;
             Cascade();
+            TicksRead(DATA_TYPE.MUNICIPALITY);
             return Task.CompletedTask;
         }
 
@@ -303,8 +309,8 @@ namespace SidusisCoverage.ViewModel
         {
             using (var context = new SidusisCoverageContext())
                 context.TERYT_CITY.Where(o => o.CODE == item.CODE).ExecuteDelete();
-            foreach (var o in Cities.Where(o => o.CODE == item.CODE)) o.ISSELECTED = false;
             Cascade();
+            TicksRead(DATA_TYPE.CITY);
             return Task.CompletedTask;
         }
 
@@ -312,8 +318,8 @@ namespace SidusisCoverage.ViewModel
         {
             using (var context = new SidusisCoverageContext())
                 context.TERYT_STREET.Where(o => o.CODE == item.CODE && o.CITY_CODE == item.CITY_CODE).ExecuteDelete();
-            foreach (var o in Streets.Where(o => o.CODE == item.CODE && o.CITY_CODE == item.CITY_CODE)) o.ISSELECTED = false;
             Cascade();
+            TicksRead(DATA_TYPE.STREET);
             return Task.CompletedTask;
         }
 
@@ -335,6 +341,42 @@ namespace SidusisCoverage.ViewModel
                 context.TERYT_STREET.Where(o => !cities.Contains(o.CITY_CODE)).ExecuteDelete();
             }
             RefreshData(DATA_TYPE.TERYT);
+        }
+
+        /// <summary>
+        /// After a removal at the level, its list and the lists below it tick only what is stored,
+        /// and what lost its stored parent leaves them. They are new lists, so that the views read
+        /// the ticks again; the lists above keep theirs.
+        /// </summary>
+        private void TicksRead(DATA_TYPE level)
+        {
+            int from = Array.IndexOf(levels, level);
+            if (from <= 0)
+            {
+                foreach (var o in Voivodeships) o.ISSELECTED = SelectedVoivodeships.Any(s => s.CODE == o.CODE);
+                Voivodeships = new ObservableCollection<TERYT_VOIVODESHIP>(Voivodeships);
+                Counties = new ObservableCollection<TERYT_COUNTY>(Counties.Where(o => SelectedVoivodeships.Any(s => s.CODE == o.VOIDESHIP_CODE)));
+            }
+            if (from <= 1)
+            {
+                foreach (var o in Counties) o.ISSELECTED = SelectedCounties.Any(s => s.CODE == o.CODE);
+                Counties = new ObservableCollection<TERYT_COUNTY>(Counties);
+                Municipalities = new ObservableCollection<TERYT_MUNICIPALITY>(Municipalities.Where(o => SelectedCounties.Any(s => s.CODE == o.COUNTIES_CODE)));
+            }
+            if (from <= 2)
+            {
+                foreach (var o in Municipalities) o.ISSELECTED = SelectedMunicipalities.Any(s => s.CODE == o.CODE);
+                Municipalities = new ObservableCollection<TERYT_MUNICIPALITY>(Municipalities);
+                Cities = new ObservableCollection<TERYT_CITY>(Cities.Where(o => SelectedMunicipalities.Any(s => s.CODE == o.MUNICIPALITY_CODE)));
+            }
+            if (from <= 3)
+            {
+                foreach (var o in Cities) o.ISSELECTED = SelectedCities.Any(s => s.CODE == o.CODE);
+                Cities = new ObservableCollection<TERYT_CITY>(Cities);
+                Streets = new ObservableCollection<TERYT_STREET>(Streets.Where(o => SelectedCities.Any(s => s.CODE == o.CITY_CODE)));
+            }
+            foreach (var o in Streets) o.ISSELECTED = SelectedStreets.Any(s => s.CODE == o.CODE && s.CITY_CODE == o.CITY_CODE);
+            Streets = new ObservableCollection<TERYT_STREET>(Streets);
         }
 
         /// <summary>

@@ -48,8 +48,15 @@ namespace SidusisCoverage.ViewModel
             return results.Count == 0;
         }
 
+        /// <summary>
+        /// Stores OperatorDefault; a default operator takes the flag from any other.
+        /// </summary>
         public Task OperatorSave()
         {
+            if (OperatorDefault.ISDEFAULT)
+                using (var context = new SidusisCoverageContext())
+                    context.OPERATOR.Where(o => o.ISDEFAULT && o.IDENTYFIKATOR != OperatorDefault.IDENTYFIKATOR)
+                        .ExecuteUpdate(o => o.SetProperty(p => p.ISDEFAULT, false));
             SqliteQuery.RepresentativeInsert(OperatorDefault);
             OperatorList = OperatorItemsRead();
             IsEdit = false;

@@ -1,12 +1,13 @@
 // Stand-in for the SIDUSIS REST server (not reachable from here). It serves, in memory, exactly the
 // endpoints SidusisCoverage's RestClient calls: representatives (listed, created with an id, deleted),
 // the TERYT dictionary and the import and delete jobs with their error reports, from data.json.
-// Start: dotnet run --project stubs/SidusisServer -- --urls http://127.0.0.1:5080
+// Start: dotnet run --project stubs/SidusisServer (it listens on http://127.0.0.1:5080 unless --urls names another address)
 using System;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 
 namespace SidusisServer
@@ -15,10 +16,13 @@ namespace SidusisServer
     {
         public static void Main(string[] args) => Build(args).Run();
 
-        /// <summary>The server on the address of --urls, with the data of data.json beside it.</summary>
+        /// <summary>The server on the address of --urls (by default the one src/App.config names), with the data of data.json beside it.</summary>
         public static WebApplication Build(string[] args)
         {
-            var app = WebApplication.CreateBuilder(args).Build();
+            var builder = WebApplication.CreateBuilder(args);
+            if (string.IsNullOrEmpty(builder.Configuration["urls"]))
+                builder.WebHost.UseUrls("http://127.0.0.1:5080");
+            var app = builder.Build();
             var data = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json"))).AsObject();
             var representatives = new JsonArray();
             int lastId = 0;
