@@ -268,7 +268,7 @@ namespace SidusisCoverage
             coverage.DANE_TYP = model.Configura.DANE_TYP;
             // Each call uses up one number. The counter is advanced before it is formatted, so
             // with prefix "ZAS" and IDENTYFIKATOR_LAST 41 the new point gets "ZAS42" and the
-            // counter is left at 42. It is only held in memory until line 1316 saves it.
+            // counter is left at 42. It is only held in memory until DifferenceAdd_Click saves it.
             coverage.IDENTYFIKATOR = $"{model.Configura.IDENTIFIKATOR_PREFIX}{++model.Configura.IDENTYFIKATOR_LAST}";
             coverage.IS_NEW = true;
             coverage.IS_EXPORT = true;
@@ -742,7 +742,7 @@ namespace SidusisCoverage
             msg += $"\r\nTECHNOLOGIA\t{model.TechnologyDefault.NAME}";
             msg += $"\r\nDOWNLINK\t{model.DownlinkDefault.NAME}";
             msg += $"\r\nUPLINK\t\t{model.UplinkDefault.NAME}";
-            msg += $"\r\nRODZAJ ZASIĘGU\t{model.CoverageTypeDefault.NAME}";
+            msg += $"\r\nRODZAJ ZASIĘGU\t{model.CoverageTypeDefault?.NAME}";
             msg += $"\r\nHURTOWA\t{model.ServiceWholesaleDefault.NAME}";
             msg += $"\r\nDETALICZNA\t{model.ServiceRetailDefault.NAME}";
             msg += $"\r\nOPERATOR\t{(model.Configura.IS_OPERATOR == true ? model.OperatorDefault.IDENTYFIKATOR : model.Configura.OPERATOR_TEXT)}";
@@ -782,9 +782,19 @@ namespace SidusisCoverage
             var tmp = new List<ZASIEG_SIECI>();
             // This expects exactly one dictionary entry flagged ISDEFAULT and one flagged
             // IS_DEFAULT_A. SingleOrDefault throws when there is more than one, and reading NAME
-            // of no match throws before the dialog opens.
-            string coverageType = model.CoverageType.SingleOrDefault(o => o.ISDEFAULT == true).NAME;
-            string coverageTypeAlternative = model.CoverageType.SingleOrDefault(o => o.IS_DEFAULT_A == true).NAME;
+            // of no match throws; either is shown as an error notice before the dialog opens.
+            string coverageType, coverageTypeAlternative;
+            try
+            {
+                coverageType = model.CoverageType.SingleOrDefault(o => o.ISDEFAULT == true).NAME;
+                coverageTypeAlternative = model.CoverageType.SingleOrDefault(o => o.IS_DEFAULT_A == true).NAME;
+            }
+            catch (Exception ex)
+            {
+                logger.Error(ex);
+                NotificationShow(Title, $"Błąd:\r\n{ex.Message}\r\nSzczegółowe dane w pliku logu.", NotificationType.Error);
+                return;
+            }
 
             string msg = $"Zmiana typu zasięgu dla wybranych adresów.\r\nDla wybranych adresów zostanie dokonana zamiana na:";
             msg += $"\r\n\tJeżeli był {coverageType} => {coverageTypeAlternative}";
@@ -1352,7 +1362,7 @@ namespace SidusisCoverage
 
         private async void OpenStreetMap_Click(object sender, RoutedEventArgs e)
         {
-            var selectedItem = dataGridNotScope.View.CurrentItem as ZASIEG_SIECI;
+            var selectedItem = dataGridNotScope.View.CurrentItem as BAZA_ADRESOWA;
             if (selectedItem != null)
             {
                 string szerokosc = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:0.000000}", selectedItem.SZEROKOSC);

@@ -80,6 +80,7 @@ namespace SidusisCoverage.Tests
             added.ID = 0;
             added.IDENTYFIKATOR = "ZAS4";
             added.IS_NEW = true;
+            added.DLUGOSC = 0m;
             model.DifferenceItemsAdd(added);
             model.SidusisAddressIsNew = true;
             model.RefreshData(DATA_TYPE.SIDUSIS);
@@ -95,7 +96,7 @@ namespace SidusisCoverage.Tests
             var lines = File.ReadAllLines(export);
             Assert.Equal(TestData.Coverage[0], lines[0]);
             Assert.Equal("ZS,ZAS1,1432042,Izabelin B,0005090,Kasztanowa,11960,1,52.300000,20.810000,światłowodowe,FTTH,1000,300,rzeczywisty,NIE,TAK,BOK", lines[1]);
-            Assert.StartsWith("ZS,ZAS4,", lines[4]);
+            Assert.StartsWith("ZS,ZAS4,1432042,Izabelin B,0005090,Kasztanowa,11960,1,52.300000,,", lines[4]);
             using (var archive = ZipFile.OpenRead(zip))
                 Assert.Equal(File.ReadAllBytes(export), new BinaryReader(archive.GetEntry("SIDUSIS.csv").Open()).ReadBytes(100000));
 
@@ -107,6 +108,7 @@ namespace SidusisCoverage.Tests
             model.SidusisAddressDelete();
             model.SidusisAddressImport(export);
             Assert.Equal(new[] { "ZAS1", "ZAS2", "ZAS3", "ZAS4" }, model.NetworkCoverageList.Select(o => o.IDENTYFIKATOR));
+            Assert.Equal(0m, model.NetworkCoverageList[3].DLUGOSC);
         }
     }
 }

@@ -80,7 +80,7 @@ namespace SidusisCoverage.Client
         {
             List<ADDRESS_REFERENCE> result = new List<ADDRESS_REFERENCE>();
 
-            SqliteConnection myconn = new SqliteConnection(new SidusisCoverageContext().Database.GetDbConnection().ConnectionString);
+            using SqliteConnection myconn = new SqliteConnection(new SidusisCoverageContext().Database.GetDbConnection().ConnectionString);
             myconn.Open();
             using (SqliteCommand mycommand = new SqliteCommand())
             {
@@ -94,7 +94,7 @@ namespace SidusisCoverage.Client
                 mycommand.Parameters.AddWithValue("@maxLat", maxLat);
                 mycommand.Parameters.AddWithValue("@minLon", minLon);
                 mycommand.Parameters.AddWithValue("@maxLon", maxLon);
-                SqliteDataReader tsdr = mycommand.ExecuteReader();
+                using SqliteDataReader tsdr = mycommand.ExecuteReader();
                 // SQLite returns INTEGER columns as Int64, which is why ID is read as long and
                 // then narrowed to int.
                 dt.Load(tsdr);

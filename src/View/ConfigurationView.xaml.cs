@@ -62,16 +62,16 @@ namespace SidusisCoverage.View
                 MessageDialogResult result = await DialogManager.ShowMessageAsync(this, this.Title, "Zapisać zmiany w konfiguracji?", MessageDialogStyle.AffirmativeAndNegative);
                 if (result == MessageDialogResult.Affirmative)
                 {
-                    // DialogResult can be set only on a window shown with ShowDialog; the window
-                    // is closed before the configuration is written, so a failing save surfaces
-                    // only as a notification.
-                    Window.GetWindow(this).DialogResult = true;
-                    Window.GetWindow(this).Close();
-
                     // The configuration is written before the dictionary, so if DictionarySave
                     // throws, the configuration is already saved.
                     ConfigurationHelper.ConfigurationSave(model.Configuration);
                     model.DictionarySave();
+
+                    // DialogResult can be set only on a window shown with ShowDialog; the window
+                    // closes after the configuration is written, so a failing save leaves it open
+                    // with the edits and a notification.
+                    Window.GetWindow(this).DialogResult = true;
+                    Window.GetWindow(this).Close();
                     this.Close();
                 }
 

@@ -52,11 +52,12 @@ namespace SidusisCoverage.Windows
                                 $"Zapisać zmiany w konfiguracji?", MessageDialogStyle.AffirmativeAndNegative);
                 if (result == MessageDialogResult.Affirmative)
                 {
-                    Window.GetWindow(this).DialogResult = true;
-                    Window.GetWindow(this).Close();
-
+                    // Saved before the window closes, so a failing save leaves it open with the edits.
                     model.ConfigurationSave();
                     model.DictionarySave();
+
+                    Window.GetWindow(this).DialogResult = true;
+                    Window.GetWindow(this).Close();
                     this.Close();
                 }
             }

@@ -25,9 +25,9 @@ namespace SidusisCoverage.Utils.MapCsv
             Map(m => m.KOD_ULICA).Index(6).TypeConverter<TerytSYMULConverter>();
             Map(m => m.NR_DOMU).Index(7);
             // Coordinates parse as decimal, so the text must be a number the configured culture
-            // accepts.
-            Map(m => m.SZEROKOSC).Index(8).TypeConverter<DecimalConverter>();
-            Map(m => m.DLUGOSC).Index(9).TypeConverter<DecimalConverter>();
+            // accepts; an empty cell, as the write map gives a zero, reads as 0.
+            Map(m => m.SZEROKOSC).Index(8).Default(0m).TypeConverter<DecimalConverter>();
+            Map(m => m.DLUGOSC).Index(9).Default(0m).TypeConverter<DecimalConverter>();
             Map(m => m.MEDIUM_TRANS).Index(10);
             Map(m => m.TECHNOLOGIA).Index(11);
             Map(m => m.DOWNLINK).Index(12);

@@ -23,9 +23,9 @@ namespace SidusisCoverage.Helper.Csv.Maps
       Map(m => m.KOD_ULICA).Index(6);
       Map(m => m.NR_DOMU).Index(7);
       // Coordinates and uplink use explicit converters; a value they cannot parse makes the read
-      // fail for that row.
-      Map(m => m.SZEROKOSC).Index(8).TypeConverter<DoubleConverter>();
-      Map(m => m.DLUGOSC).Index(9).TypeConverter<DoubleConverter>();
+      // fail for that row. An empty coordinate, as a zero is written, reads as 0.
+      Map(m => m.SZEROKOSC).Index(8).Default(0d).TypeConverter<DoubleConverter>();
+      Map(m => m.DLUGOSC).Index(9).Default(0d).TypeConverter<DoubleConverter>();
       Map(m => m.MEDIUM_TRANS).Index(10);
       Map(m => m.TECHNOLOGIA).Index(11);
       Map(m => m.DOWNLINK).Index(12);
