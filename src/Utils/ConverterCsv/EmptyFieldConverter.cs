@@ -6,7 +6,7 @@ namespace SidusisCoverage.Utils.ConverterCsv
 	/// <summary>
 	/// Always writes an empty field whatever the value, blanking every column it is attached to.
 	/// </summary>
-	public class Test : DefaultTypeConverter
+	public class EmptyFieldConverter : DefaultTypeConverter
 	{
 		public override string ConvertToString(object value, IWriterRow row, CsvHelper.Configuration.MemberMapData memberMapData)
 		{

@@ -6,12 +6,12 @@ using SidusisCoverage.Utils.ConverterCsv;
 namespace SidusisCoverage.Utils.MapCsv
 {
     /// <summary>
-    /// Coordinates and link speeds go through Test, so this map always writes those four columns
-    /// empty while keeping their headers.
+    /// Coordinates and link speeds go through EmptyFieldConverter, so this map always writes those
+    /// four columns empty while keeping their headers.
     /// </summary>
-    public sealed class AddressSidudisCompanyConvertercs : ClassMap<ZASIEG_SIECI>
+    public sealed class AddressSidusisCompanyWriteMap : ClassMap<ZASIEG_SIECI>
     {
-        public AddressSidudisCompanyConvertercs()
+        public AddressSidusisCompanyWriteMap()
         {
             // Ignored members never appear as columns, so ID, GMINA and the export flags stay
             // local.
@@ -24,12 +24,12 @@ namespace SidusisCoverage.Utils.MapCsv
             Map(m => m.ULICA);
             Map(m => m.KOD_ULICA);
             Map(m => m.NR_DOMU);
-            Map(m => m.SZEROKOSC).TypeConverter<Test>();
-            Map(m => m.DLUGOSC).TypeConverter<Test>();
+            Map(m => m.SZEROKOSC).TypeConverter<EmptyFieldConverter>();
+            Map(m => m.DLUGOSC).TypeConverter<EmptyFieldConverter>();
             Map(m => m.MEDIUM_TRANS);
             Map(m => m.TECHNOLOGIA);
-            Map(m => m.DOWNLINK).TypeConverter<Test>();
-            Map(m => m.UPLINK).TypeConverter<Test>();
+            Map(m => m.DOWNLINK).TypeConverter<EmptyFieldConverter>();
+            Map(m => m.UPLINK).TypeConverter<EmptyFieldConverter>();
             Map(m => m.RODZAJ_ZASIEGU);
             Map(m => m.HURTOWA);
             Map(m => m.DETALICZNA);
