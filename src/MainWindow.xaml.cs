@@ -104,13 +104,13 @@ namespace SidusisCoverage
         /// Importuje gminy i ich zaznaczenie  do Listboxa.
         /// </summary>
         /// <returns></returns>
-        private async Task<bool> ImportAdddressCommuneSelected(string filename)
+        private async Task<bool> ImportAddressCommuneSelected(string filename)
         {
             model.CommuneSelectedList(filename);
             return await Task.FromResult(true);
         }
 
-        private async Task<bool> AdddressReferenceCommuneImport(List<string> selected)
+        private async Task<bool> AddressReferenceCommuneImport(List<string> selected)
         {
             model.AddressReferencePartialImport(filenamePartial, selected);
             model.RefreshData(DATA_TYPE.ADDRESS);
@@ -158,14 +158,14 @@ namespace SidusisCoverage
 
         private async Task<int> SidusisAddressDeleteItems(List<ZASIEG_SIECI> items)
         {
-            int count = model.SidudisAddressDeleteItems(items);
+            int count = model.SidusisAddressDeleteItems(items);
             model.RefreshData(DATA_TYPE.SIDUSIS);
             model.RefreshData(DATA_TYPE.DIFFERENCE);
             return await Task.FromResult(count);
         }
-        private async Task<bool> SidusisAddresDeleteItems()
+        private async Task<bool> SidusisAddressRemove()
         {
-            model.SidusisAddresItemsRemove();
+            model.SidusisAddressDelete();
 
             model.RefreshData(DATA_TYPE.SIDUSIS);
             return await Task.FromResult(true);
@@ -173,11 +173,11 @@ namespace SidusisCoverage
         /// <summary>
         /// ZMIANA PARAMETRÓW NA WARTOŚĆ BIEŻĄCEGO SŁOWNIK  SIDUSIS.
         /// </summary>
-        /// <param name="tmp"></param>
+        /// <param name="items"></param>
         /// <returns></returns>
-        private async Task<int> AddressSidusisUpdate(List<ZASIEG_SIECI> tmp)
+        private async Task<int> AddressSidusisUpdate(List<ZASIEG_SIECI> items)
         {
-            int result = model.SidusisAddressUpdate(tmp);
+            int result = model.SidusisAddressUpdate(items);
             model.RefreshData(DATA_TYPE.SIDUSIS);
             return await Task.FromResult(result);
         }
@@ -229,9 +229,9 @@ namespace SidusisCoverage
         /// <returns></returns>
         private async Task<int> DifferenceItemsDelete(List<BAZA_ADRESOWA> items)
         {
-            int resullt = model.DifferenceItemsDelete(items);
+            int result = model.DifferenceItemsDelete(items);
             model.RefreshData(DATA_TYPE.ADDRESS);
-            return await Task.FromResult(resullt);
+            return await Task.FromResult(result);
         }
 
         private async Task<bool> DifferenceItemsAdd(ZASIEG_SIECI context)
@@ -275,9 +275,9 @@ namespace SidusisCoverage
             return coverage;
         }
 
-        private async Task<int> SidusisAddressCoverageUpdate(List<ZASIEG_SIECI> tmp)
+        private async Task<int> SidusisAddressCoverageUpdate(List<ZASIEG_SIECI> items)
         {
-            int result = model.AddressSidusisCoverageUpdate(tmp);
+            int result = model.SidusisAddressUpdate(items);
             model.RefreshData(DATA_TYPE.SIDUSIS);
             return await Task.FromResult(result);
         }
@@ -288,7 +288,7 @@ namespace SidusisCoverage
         /// <returns></returns>
         private async Task<bool> FilterDelete()
         {
-            model.DeleteFiltr();
+            model.DeleteFilter();
             return await Task.FromResult(true);
         }
         /// <summary>
@@ -392,8 +392,8 @@ namespace SidusisCoverage
 
         private async void FilterSelectedDelete_Click(object sender, RoutedEventArgs e)
         {
-            var tb = sender as Button;
-            string mode = tb.CommandParameter.ToString();
+            var button = sender as Button;
+            string mode = button.CommandParameter.ToString();
             string parameterMessage;
             model.AddressReferenceDeleteConditionCreate(out parameterMessage);
             string msg = $"Usuwanie filtrowania\r\n{parameterMessage}";
@@ -511,7 +511,7 @@ namespace SidusisCoverage
             controller.Canceled += Progressdialog_Canceled;
             try
             {
-                await Task.Run(() => ImportAdddressCommuneSelected(filenamePartial));
+                await Task.Run(() => ImportAddressCommuneSelected(filenamePartial));
 
                 NotificationShow(Title, $"Zakończono pobieranie nazw gmin", NotificationType.Success);
             }
@@ -546,7 +546,7 @@ namespace SidusisCoverage
                     }
                 }
                 logger.Info($"Import adresów referencyjnych z wybranych gmin: {selected.Count} {filenamePartial}");
-                await Task.Run(() => AdddressReferenceCommuneImport(selected));
+                await Task.Run(() => AddressReferenceCommuneImport(selected));
                 NotificationShow(Title, $"Zakończono importowanie adresów referencyjnych z wybranych gmin.\r\n{filenamePartial}", NotificationType.Success);
             }
             catch (Exception ex)
@@ -615,9 +615,9 @@ namespace SidusisCoverage
         {
             // The suggested file name is built from the active filters. Commune "A" and city "B"
             // give "REFERENCYJNE--A-B", and no filters give "REFERENCYJNE-".
-            string fn = string.IsNullOrEmpty(this.model.CommuneSelected) ? string.Empty : $"-{this.model.CommuneSelected}";
-            fn += string.IsNullOrEmpty(this.model.CitySelected) ? string.Empty : $"-{this.model.CitySelected}";
-            var filename = WindowDialogHelper.SaveFile("REFERENCYJNE-" + fn);
+            string nameSuffix = string.IsNullOrEmpty(this.model.CommuneSelected) ? string.Empty : $"-{this.model.CommuneSelected}";
+            nameSuffix += string.IsNullOrEmpty(this.model.CitySelected) ? string.Empty : $"-{this.model.CitySelected}";
+            var filename = WindowDialogHelper.SaveFile("REFERENCYJNE-" + nameSuffix);
             if (string.IsNullOrEmpty(filename))
             {
                 NotificationShow(Title, "Nie wybrano pliku do zapisu.", NotificationType.Warning);
@@ -736,7 +736,7 @@ namespace SidusisCoverage
         private async void SidusisAddressUpdate_Click(object sender, RoutedEventArgs e)
         {
 
-            var tmp = new List<ZASIEG_SIECI>();
+            var items = new List<ZASIEG_SIECI>();
             string msg = $"Aktualizacja parametrów susidus";
             msg += $"\r\nMEDIUM\t\t{model.TransmissionMediaDefault.NAME}";
             msg += $"\r\nTECHNOLOGIA\t{model.TechnologyDefault.NAME}";
@@ -760,9 +760,9 @@ namespace SidusisCoverage
                     context.HURTOWA = model.ServiceWholesaleDefault.NAME;
                     context.DETALICZNA = model.ServiceRetailDefault.NAME;
                     context.OPERATOR = model.Configura.IS_OPERATOR == true ? model.OperatorDefault.IDENTYFIKATOR : model.Configura.OPERATOR_TEXT;
-                    tmp.Add(context);
+                    items.Add(context);
                 }
-                int result = await Task.Run(() => AddressSidusisUpdate(tmp));
+                int result = await Task.Run(() => AddressSidusisUpdate(items));
                 NotificationShow(Title, $"Zakończono aktualizację parametrów\r\nAktualizowano {result} adresów", NotificationType.Success);
             }
             catch (Exception ex)
@@ -779,7 +779,7 @@ namespace SidusisCoverage
 
         private async void SidussisAddresCoverageUpdate_Click(object sender, RoutedEventArgs e)
         {
-            var tmp = new List<ZASIEG_SIECI>();
+            var items = new List<ZASIEG_SIECI>();
             // This expects exactly one dictionary entry flagged ISDEFAULT and one flagged
             // IS_DEFAULT_A. SingleOrDefault throws when there is more than one, and reading NAME
             // of no match throws; either is shown as an error notice before the dialog opens.
@@ -811,9 +811,9 @@ namespace SidusisCoverage
                     context.RODZAJ_ZASIEGU = context.RODZAJ_ZASIEGU ==
                         coverageType ?
                         coverageTypeAlternative : coverageType;
-                    tmp.Add(context);
+                    items.Add(context);
                 }
-                int result = await Task.Run(() => SidusisAddressCoverageUpdate(tmp));
+                int result = await Task.Run(() => SidusisAddressCoverageUpdate(items));
                 NotificationShow(Title, $"Zakończono aktualizację zasięgu na teoretyczny\r\nAktualizowano {result} adresów", NotificationType.Success);
             }
             catch (Exception ex)
@@ -829,14 +829,14 @@ namespace SidusisCoverage
         }
         private async void SidusisAddressDeleteItems_Click(object sender, RoutedEventArgs e)
         {
-            var tmp = new List<ZASIEG_SIECI>();
+            var items = new List<ZASIEG_SIECI>();
             string msg = $"Usuwanie zaznaczonych adresów z sidusis.";
             var controller = await this.ShowProgressAsync("Proszę czekać...", msg);
             controller.Canceled += Progressdialog_Canceled;
             try
             {
-                foreach (ZASIEG_SIECI item in dataGridScope.SelectedItems) tmp.Add(item);
-                int count = await Task.Run(() => SidusisAddressDeleteItems(tmp));
+                foreach (ZASIEG_SIECI item in dataGridScope.SelectedItems) items.Add(item);
+                int count = await Task.Run(() => SidusisAddressDeleteItems(items));
                 NotificationShow(Title, $"Zakończono usuwanie adresów.\r\nUsunięto {count}", NotificationType.Success);
             }
             catch (Exception ex)
@@ -853,9 +853,9 @@ namespace SidusisCoverage
 
         private async void SidusisAddresSave_Click(object sender, RoutedEventArgs e)
         {
-            string fn = string.IsNullOrEmpty(this.model.CommuneSelected) ? string.Empty : $"-{this.model.CommuneSelected}";
-            fn += string.IsNullOrEmpty(this.model.CitySelected) ? string.Empty : $"-{this.model.CitySelected}";
-            var filename = WindowDialogHelper.SaveFile("SIDUSIS" + fn);
+            string nameSuffix = string.IsNullOrEmpty(this.model.CommuneSelected) ? string.Empty : $"-{this.model.CommuneSelected}";
+            nameSuffix += string.IsNullOrEmpty(this.model.CitySelected) ? string.Empty : $"-{this.model.CitySelected}";
+            var filename = WindowDialogHelper.SaveFile("SIDUSIS" + nameSuffix);
             if (string.IsNullOrEmpty(filename))
             {
                 NotificationShow(Title, "Nie wybrano pliku do zapisu.", NotificationType.Warning);
@@ -915,7 +915,7 @@ namespace SidusisCoverage
             try
             {
                 var diag = new TimeDiagnostic();
-                await Task.Run(() => SidusisAddresDeleteItems());
+                await Task.Run(() => SidusisAddressRemove());
                 logger.Info($"Usuwanie adresów sidusis, {diag.Stop()}");
                 NotificationShow(Title, $"Zakończono usuwanie adresów z tabeli.", NotificationType.Success);
             }
@@ -973,15 +973,15 @@ namespace SidusisCoverage
         }
         private async void DifferenceSave_Click(object sender, RoutedEventArgs e)
         {
-            SaveFileDialog openFileDlg = new SaveFileDialog();
-            openFileDlg.DefaultExt = ".csv";
-            openFileDlg.Filter = "Comma  (.csv)|*.csv";
+            SaveFileDialog saveFileDlg = new SaveFileDialog();
+            saveFileDlg.DefaultExt = ".csv";
+            saveFileDlg.Filter = "Comma  (.csv)|*.csv";
             // With no city selected the name becomes "-ROZNICA".
-            openFileDlg.FileName = (model.CitySelected ?? string.Empty).ToUpper() + "-ROZNICA";
+            saveFileDlg.FileName = (model.CitySelected ?? string.Empty).ToUpper() + "-ROZNICA";
 
-            Nullable<bool> result = openFileDlg.ShowDialog();
+            Nullable<bool> result = saveFileDlg.ShowDialog();
             if (result != true) return;
-            string filename = openFileDlg.FileName;
+            string filename = saveFileDlg.FileName;
 
             var controller = await this.ShowProgressAsync("Proszę czekać...", string.Empty);
             try
@@ -1002,14 +1002,14 @@ namespace SidusisCoverage
 
         private async void DifferenceAddressSave_Click(object sender, RoutedEventArgs e)
         {
-            SaveFileDialog openFileDlg = new SaveFileDialog();
-            openFileDlg.DefaultExt = ".csv";
-            openFileDlg.Filter = "Comma  (.csv)|*.csv";
-            openFileDlg.FileName = ((model.CitySelected ?? string.Empty).ToUpper() + "-ROZNICA-BRAK-W-ADRESACH").ToUpper();
+            SaveFileDialog saveFileDlg = new SaveFileDialog();
+            saveFileDlg.DefaultExt = ".csv";
+            saveFileDlg.Filter = "Comma  (.csv)|*.csv";
+            saveFileDlg.FileName = (model.CitySelected ?? string.Empty).ToUpper() + "-ROZNICA-BRAK-W-ADRESACH";
 
-            Nullable<bool> result = openFileDlg.ShowDialog();
+            Nullable<bool> result = saveFileDlg.ShowDialog();
             if (result != true) return;
-            string filename = openFileDlg.FileName;
+            string filename = saveFileDlg.FileName;
             var controller = await this.ShowProgressAsync("Proszę czekać...", string.Empty);
             try
             {
@@ -1028,17 +1028,17 @@ namespace SidusisCoverage
         }
         private async void DifferenceDelete_Click(object sender, RoutedEventArgs e)
         {
-            var tmp = new List<BAZA_ADRESOWA>();
+            var items = new List<BAZA_ADRESOWA>();
             string msg = $"Usuwanie wybranego zakresu adresów z listy brakujących.\r\nUsuwane adresy oznaczane są jako ukryte w zakładce Adresy Referencyjne.";
             var controller = await this.ShowProgressAsync("Proszę czekać...", msg);
             controller.Canceled += Progressdialog_Canceled;
             try
             {
-                foreach (BAZA_ADRESOWA item in dataGridNotScope.SelectedItems) tmp.Add(item);
-                int count = await Task.Run(() => DifferenceItemsDelete(tmp));
+                foreach (BAZA_ADRESOWA item in dataGridNotScope.SelectedItems) items.Add(item);
+                int count = await Task.Run(() => DifferenceItemsDelete(items));
                 // The message reports how many rows were selected, not the count returned by the
                 // model.
-                NotificationShow(Title, $"Usuwanie zakresu adresów\r\nUkryto {tmp.Count} adresów", NotificationType.Success);
+                NotificationShow(Title, $"Usuwanie zakresu adresów\r\nUkryto {items.Count} adresów", NotificationType.Success);
             }
             catch (Exception ex)
             {
@@ -1084,8 +1084,8 @@ namespace SidusisCoverage
                 var result = await this.ShowMessageAsync("Błąd konfiguracji", quest, MessageDialogStyle.Affirmative);
                 if (result == MessageDialogResult.Affirmative) return;
             }
-            var tmp = new List<ZASIEG_SIECI>();
-            var tmpAdress = new List<BAZA_ADRESOWA>();
+            var coverages = new List<ZASIEG_SIECI>();
+            var addresses = new List<BAZA_ADRESOWA>();
             string msg = "Dodawanie adresu (ów) do susidus.\r\nDodawane adresy będą automatycznie aktualizowane wartościami słownikowymi paramterów sidusis,\r\nustawionymi w Parametry Sudisus";
             var controller = await this.ShowProgressAsync("Proszę czekać...", msg);
             controller.Canceled += Progressdialog_Canceled;
@@ -1094,25 +1094,25 @@ namespace SidusisCoverage
                 foreach (BAZA_ADRESOWA context in dataGridNotScope.SelectedItems)
                 {
                     var coverage = SidusisParameterUpdate(context);
-                    tmp.Add(coverage);
-                    tmpAdress.Add(context);
+                    coverages.Add(coverage);
+                    addresses.Add(context);
                 }
                 // Selected rows are copied into lists first and only then removed from the
                 // difference list. Removing them while enumerating SelectedItems would change that
                 // collection during the loop.
-                foreach (BAZA_ADRESOWA item in tmpAdress)
+                foreach (BAZA_ADRESOWA item in addresses)
                 {
                     this.model.NotNetworkCoverageList.Remove(item);
                 }
                 // Each new point is added to the visible list and then saved one at a time. The
                 // awaits run in order, so database writes keep the order in which identifiers were
                 // assigned.
-                foreach (ZASIEG_SIECI item in tmp)
+                foreach (ZASIEG_SIECI item in coverages)
                 {
                     this.model.NetworkCoverageList.Add(item);
                     await Task.Run(() => DifferenceItemsAdd(item));
                 }
-                NotificationShow(Title, $"Dodawanie zakresu adresów\r\nDodano {tmp.Count} adresów", NotificationType.Success);
+                NotificationShow(Title, $"Dodawanie zakresu adresów\r\nDodano {coverages.Count} adresów", NotificationType.Success);
             }
             catch (Exception ex)
             {
@@ -1156,13 +1156,13 @@ namespace SidusisCoverage
                 // current configuration untouched.
                 if (dlg.ShowDialog().Value)
                 {
-                    var cnx = dlg.DataContext as ConfigurationModel;
+                    var configuration = dlg.DataContext as ConfigurationModel;
                     // The configuration is assigned before dictionaries are reloaded, so the
                     // reload sees the new settings. The default operator is taken from the dialog
                     // afterwards.
-                    this.model.Configura = cnx.Configura;
+                    this.model.Configura = configuration.Configura;
                     model.SidusisDictionaryLoad();
-                    model.OperatorDefault = cnx.OperatorDefault;
+                    model.OperatorDefault = configuration.OperatorDefault;
                 }
             }
             catch (Exception ex)
@@ -1211,7 +1211,7 @@ namespace SidusisCoverage
             {
                 if (model.Configura.IS_BACKUP==true)
                 {
-                    string folder=model.Configura.BACKUP_FOLDER;
+                    string folder;
 
                     if (!String.IsNullOrEmpty(model.Configura.BACKUP_FOLDER))
                         folder = model.Configura.BACKUP_FOLDER;
@@ -1246,13 +1246,12 @@ namespace SidusisCoverage
         private void dataGridScope_CurrentCellDropDownSelectionChanged(object sender, Syncfusion.UI.Xaml.Grid.CurrentCellDropDownSelectionChangedEventArgs e)
         {
             var rowIndex = e.RowColumnIndex.RowIndex;
-            var rowIndexd = e.RowColumnIndex.RowIndex;
             // A negative row index means no data row, such as a header, so nothing is read.
-            if (rowIndexd < 0)
+            if (rowIndex < 0)
                 return;
             var displayElement = (dataGridScope.View.GroupDescriptions.Count != 0) ?
-                dataGridScope.View.TopLevelGroup.DisplayElements[rowIndexd]
-                : dataGridScope.View.Records[rowIndexd];
+                dataGridScope.View.TopLevelGroup.DisplayElements[rowIndex]
+                : dataGridScope.View.Records[rowIndex];
             if (!((Syncfusion.Data.NodeEntry)displayElement).IsRecords)
                 return;
 
@@ -1287,8 +1286,8 @@ namespace SidusisCoverage
         /// </summary>
         private async void Progressdialog_Canceled(object sender, EventArgs e)
         {
-            var controller_ = (ProgressDialogController)sender;
-            await controller_.CloseAsync();
+            var controller = (ProgressDialogController)sender;
+            await controller.CloseAsync();
         }
         private async void dataGridAddress_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {

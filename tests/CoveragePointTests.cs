@@ -58,15 +58,15 @@ namespace SidusisCoverage.Tests
             string type = model.CoverageType.Single(o => o.ISDEFAULT).NAME;
             string alternative = model.CoverageType.Single(o => o.IS_DEFAULT_A).NAME;
             rows[0].RODZAJ_ZASIEGU = rows[0].RODZAJ_ZASIEGU == type ? alternative : type;
-            Assert.Equal(1, model.AddressSidusisCoverageUpdate(rows.Take(1).ToList()));
+            Assert.Equal(1, model.SidusisAddressUpdate(rows.Take(1).ToList()));
 
-            Assert.Equal(1, model.SidudisAddressDeleteItems(model.NetworkCoverageList.Skip(2).ToList()));
+            Assert.Equal(1, model.SidusisAddressDeleteItems(model.NetworkCoverageList.Skip(2).ToList()));
             model.RefreshData(DATA_TYPE.SIDUSIS);
             Assert.Equal(2, model.NetworkCoverageList.Count);
             Assert.Equal("teoretyczny", model.NetworkCoverageList[0].RODZAJ_ZASIEGU);
             Assert.All(model.NetworkCoverageList, o => Assert.Equal(("FTTH", 1000, "TAK"), (o.TECHNOLOGIA, o.DOWNLINK, o.DETALICZNA)));
 
-            model.SidusisAddresItemsRemove();
+            model.SidusisAddressDelete();
             model.RefreshData(DATA_TYPE.SIDUSIS);
             Assert.Empty(model.NetworkCoverageList);
         }

@@ -70,7 +70,7 @@ namespace SidusisCoverage.Tests
             Assert.Contains("Łomianki", message);
             Assert.Equal(2, model.FilterDataRemoveFromDatabase(condition));
 
-            model.DeleteFiltr();
+            model.DeleteFilter();
             Assert.Null(model.CommuneSelected);
             Assert.Equal(3, model.BazaAdresowaList.Count);
             Assert.All(model.BazaAdresowaList, o => Assert.Equal("Izabelin", o.GMINA));

@@ -163,8 +163,6 @@ namespace SidusisCoverage.ViewModel
                 context.ZASIEG_SIECI.ExecuteDelete();
         }
 
-        public void SidusisAddresItemsRemove() => SidusisAddressDelete();
-
         /// <summary>
         /// Stores every point of the coverage file, read by position after its header line; the
         /// commune's name comes from the reference addresses of the same TERC code.
@@ -194,9 +192,7 @@ namespace SidusisCoverage.ViewModel
 
         public int SidusisAddressUpdate(List<ZASIEG_SIECI> items) => Store(items);
 
-        public int AddressSidusisCoverageUpdate(List<ZASIEG_SIECI> items) => Store(items);
-
-        public int SidudisAddressDeleteItems(List<ZASIEG_SIECI> items)
+        public int SidusisAddressDeleteItems(List<ZASIEG_SIECI> items)
         {
             using (var context = NewMainContext())
             {
@@ -315,7 +311,7 @@ namespace SidusisCoverage.ViewModel
 
         public void FilterApprove() => RefreshData(DATA_TYPE.ALL);
 
-        public void DeleteFiltr()
+        public void DeleteFilter()
         {
             CommuneSelected = CitySelected = StreetSelected = null;
             RefreshData(DATA_TYPE.ALL);
