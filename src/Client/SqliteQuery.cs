@@ -7,7 +7,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using System.Windows.Documents;
 
 namespace SidusisCoverage.Client
 {
@@ -80,37 +79,36 @@ namespace SidusisCoverage.Client
         {
             List<ADDRESS_REFERENCE> result = new List<ADDRESS_REFERENCE>();
 
-            using SqliteConnection myconn = new SqliteConnection(new SidusisCoverageContext().Database.GetDbConnection().ConnectionString);
-            myconn.Open();
-            using (SqliteCommand mycommand = new SqliteCommand())
+            using SqliteConnection connection = new SqliteConnection(new SidusisCoverageContext().Database.GetDbConnection().ConnectionString);
+            connection.Open();
+            using (SqliteCommand command = new SqliteCommand())
             {
                 // BETWEEN includes both bounds, so points lying exactly on an edge are returned.
                 // If a min is greater than its max, no rows match.
                 string query = @"SELECT * FROM ADDRESS_REFERENCE WHERE (SZEROKOSC Between @minLat AND @maxLat) and (DLUGOSC  between @minLon AND @maxLon)";
-                var dt = new DataTable();
-                mycommand.CommandText = query;
-                mycommand.Connection = myconn;
-                mycommand.Parameters.AddWithValue("@minLat", minLat);
-                mycommand.Parameters.AddWithValue("@maxLat", maxLat);
-                mycommand.Parameters.AddWithValue("@minLon", minLon);
-                mycommand.Parameters.AddWithValue("@maxLon", maxLon);
-                using SqliteDataReader tsdr = mycommand.ExecuteReader();
+                var table = new DataTable();
+                command.CommandText = query;
+                command.Connection = connection;
+                command.Parameters.AddWithValue("@minLat", minLat);
+                command.Parameters.AddWithValue("@maxLat", maxLat);
+                command.Parameters.AddWithValue("@minLon", minLon);
+                command.Parameters.AddWithValue("@maxLon", maxLon);
+                using SqliteDataReader reader = command.ExecuteReader();
                 // SQLite returns INTEGER columns as Int64, which is why ID is read as long and
                 // then narrowed to int.
-                dt.Load(tsdr);
-                for (int i = 0; i < dt.Rows.Count; i++)
+                table.Load(reader);
+                for (int i = 0; i < table.Rows.Count; i++)
                 {
                     // Only ID and the two coordinates are filled. Every other property of the
                     // returned objects keeps its default value.
-                    ADDRESS_REFERENCE address = new ADDRESS_REFERENCE
+                    result.Add(new ADDRESS_REFERENCE
                     {
-                        ID = Convert.ToInt32(dt.Rows[i].Field<long>("ID")),
-                        SZEROKOSC = dt.Rows[i].Field<double>("SZEROKOSC"),
-                        DLUGOSC = dt.Rows[i].Field<double>("DLUGOSC")
-                    };
-                    result.Add(address);
+                        ID = Convert.ToInt32(table.Rows[i].Field<long>("ID")),
+                        SZEROKOSC = table.Rows[i].Field<double>("SZEROKOSC"),
+                        DLUGOSC = table.Rows[i].Field<double>("DLUGOSC")
+                    });
                 }
-                myconn.Close();
+                connection.Close();
             }
             return result;
         }
@@ -154,7 +152,7 @@ namespace SidusisCoverage.Client
                         command.Parameters.AddWithValue("@code", item.CODE);
                         command.Parameters.AddWithValue("@name", AsText(item.NAME));
                         command.Parameters.AddWithValue("@isSelected", item.ISSELECTED);
-                        int result = command.ExecuteNonQuery();
+                        command.ExecuteNonQuery();
                     }
                     transaction.Commit();
                 }
@@ -184,7 +182,7 @@ namespace SidusisCoverage.Client
                     command.Parameters.AddWithValue("@code", item.CODE);
                     command.Parameters.AddWithValue("@name", AsText(item.NAME));
                     command.Parameters.AddWithValue("@isSelected", item.ISSELECTED);
-                    int result = command.ExecuteNonQuery();
+                    command.ExecuteNonQuery();
                     transaction.Commit();
                 }
             }
@@ -218,7 +216,7 @@ namespace SidusisCoverage.Client
                         command.Parameters.AddWithValue("@code", item.CODE);
                         command.Parameters.AddWithValue("@name", AsText(item.NAME));
                         command.Parameters.AddWithValue("@voivodeshipCode", item.VOIVODESHIP.CODE);
-                        int result = command.ExecuteNonQuery();
+                        command.ExecuteNonQuery();
                     }
                     transaction.Commit();
                 }
@@ -249,7 +247,7 @@ namespace SidusisCoverage.Client
                     command.Parameters.AddWithValue("@name", AsText(item.NAME));
                     command.Parameters.AddWithValue("@voivodeshipCode", item.VOIVODESHIP.CODE);
                     command.Parameters.AddWithValue("@isSelected", item.ISSELECTED);
-                    int result = command.ExecuteNonQuery();
+                    command.ExecuteNonQuery();
                     transaction.Commit();
                 }
             }
@@ -283,7 +281,7 @@ namespace SidusisCoverage.Client
                         command.Parameters.AddWithValue("@name", AsText(item.NAME));
                         command.Parameters.AddWithValue("@countyCode", item.COUNTIES.CODE);
                         command.Parameters.AddWithValue("@voivodeshipCode", item.COUNTIES.VOIVODESHIP.CODE);
-                        int result = command.ExecuteNonQuery();
+                        command.ExecuteNonQuery();
                     }
                     transaction.Commit();
                 }
@@ -316,7 +314,7 @@ namespace SidusisCoverage.Client
                     command.Parameters.AddWithValue("@countyCode", item.COUNTIES.CODE);
                     command.Parameters.AddWithValue("@voivodeshipCode", item.COUNTIES.VOIVODESHIP.CODE);
                     command.Parameters.AddWithValue("@isSelected", item.ISSELECTED);
-                    int result = command.ExecuteNonQuery();
+                    command.ExecuteNonQuery();
                     transaction.Commit();
                 }
             }
@@ -351,7 +349,7 @@ namespace SidusisCoverage.Client
                         command.Parameters.AddWithValue("@municipalityCode", item.MUNICIPALITY.CODE);
                         command.Parameters.AddWithValue("@hasStreets", item.HAS_STREETS);
                         command.Parameters.AddWithValue("@hasNoStreets", item.HAS_NO_STREETS);
-                        int result = command.ExecuteNonQuery();
+                        command.ExecuteNonQuery();
                     }
                     transaction.Commit();
                 }
@@ -386,7 +384,7 @@ namespace SidusisCoverage.Client
                     command.Parameters.AddWithValue("@hasStreets", item.HAS_STREETS);
                     command.Parameters.AddWithValue("@hasNoStreets", item.HAS_NO_STREETS);
                     command.Parameters.AddWithValue("@isSelected", item.ISSELECTED);
-                    int result = command.ExecuteNonQuery();
+                    command.ExecuteNonQuery();
                     transaction.Commit();
                 }
             }
@@ -420,7 +418,7 @@ namespace SidusisCoverage.Client
                         command.Parameters.AddWithValue("@name", AsText(item.NAME));
                         command.Parameters.AddWithValue("@cityCode", item.CITY_CODE);
                         command.Parameters.AddWithValue("@isSelected", item.ISSELECTED);
-                        int result = command.ExecuteNonQuery();
+                        command.ExecuteNonQuery();
                     }
                     transaction.Commit();
                 }
@@ -451,7 +449,7 @@ namespace SidusisCoverage.Client
                     command.Parameters.AddWithValue("@name", AsText(item.NAME));
                     command.Parameters.AddWithValue("@cityCode", item.CITY_CODE);
                     command.Parameters.AddWithValue("@isSelected", item.ISSELECTED);
-                    int result = command.ExecuteNonQuery();
+                    command.ExecuteNonQuery();
                     transaction.Commit();
                 }
             }

@@ -15,7 +15,7 @@ namespace SidusisCoverage.Converters
     public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
     {
       return
-          ((value is bool) && ((bool)value)) ? Visibility.Visible : Visibility.Collapsed;
+          value is true ? Visibility.Visible : Visibility.Collapsed;
     }
 
     /// <summary>
@@ -23,7 +23,7 @@ namespace SidusisCoverage.Converters
     /// </summary>
     public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
     {
-      return ((value is Visibility) && ((Visibility)value == Visibility.Visible));
+      return value is Visibility.Visible;
     }
 
     #endregion IValueConverter Members

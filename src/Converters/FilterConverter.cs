@@ -25,7 +25,7 @@ namespace SidusisCoverage.Converters
     /// </summary>
     public object[] ConvertBack(object value, Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)
     {
-      throw new NotSupportedException("BooleanAndConverter is a OneWay converter.");
+      throw new NotSupportedException("FilterConverter is a OneWay converter.");
     }
 
     #endregion IMultiValueConverter Members

@@ -114,12 +114,12 @@ namespace SidusisCoverage.View
             {
                 // Captured before deleting so the success message can still show the identifier
                 // after OperatorDelete may have replaced or cleared OperatorDefault.
-                string tmp = model.OperatorDefault.IDENTYFIKATOR;
+                string identifier = model.OperatorDefault.IDENTYFIKATOR;
                 var result = await DialogManager.ShowMessageAsync(this, this.Title, "Usunąć operatora ?\r\n" + model.OperatorDefault.IDENTYFIKATOR, MessageDialogStyle.AffirmativeAndNegative);
                 if (result == MessageDialogResult.Affirmative)
                 {
                     await model.OperatorDelete();
-                    this.NotificationShow(this.Title, "USUNIĘTO OPERATORA " + tmp, Notifications.Wpf.NotificationType.Success);
+                    this.NotificationShow(this.Title, "USUNIĘTO OPERATORA " + identifier, Notifications.Wpf.NotificationType.Success);
                 }
             }
             catch (Exception ex)
@@ -174,12 +174,12 @@ namespace SidusisCoverage.View
             {
                 // Captured before saving for the same reason as in delete: the success message
                 // names the record that was confirmed.
-                string tmp = model.OperatorDefault.IDENTYFIKATOR;
-                var result = await DialogManager.ShowMessageAsync(this, this.Title, "Czy zapisać dane operatora?\r\n" + tmp, MessageDialogStyle.AffirmativeAndNegative);
+                string identifier = model.OperatorDefault.IDENTYFIKATOR;
+                var result = await DialogManager.ShowMessageAsync(this, this.Title, "Czy zapisać dane operatora?\r\n" + identifier, MessageDialogStyle.AffirmativeAndNegative);
                 if (result == MessageDialogResult.Affirmative)
                 {
                     await model.OperatorSave();
-                    this.NotificationShow(this.Title, "ZAPISANO DANE OPERATORA " + tmp, Notifications.Wpf.NotificationType.Success);
+                    this.NotificationShow(this.Title, "ZAPISANO DANE OPERATORA " + identifier, Notifications.Wpf.NotificationType.Success);
                 }
             }
             catch (Exception ex)

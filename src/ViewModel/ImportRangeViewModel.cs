@@ -7,7 +7,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading.Tasks;
-using System.Windows;
 
 namespace SidusisCoverage.ViewModel
 {
@@ -102,7 +101,6 @@ namespace SidusisCoverage.ViewModel
 
         internal async Task NetworkRangeImportErrorSelected(object selectedItem)
         {
-            string msg = string.Empty;
             // No header, so the first line is read as a record; blank lines are not skipped; lines
             // starting with the comment character are skipped.
             CsvHelper.Configuration.CsvConfiguration config = new CsvHelper.Configuration.CsvConfiguration(CultureInfo.InvariantCulture) {
@@ -129,7 +127,6 @@ namespace SidusisCoverage.ViewModel
         }
         internal async Task NetworkRangeDeleteErrorSelected(object selectedItem)
         {
-            string msg = string.Empty;
             CsvHelper.Configuration.CsvConfiguration config = new CsvHelper.Configuration.CsvConfiguration(CultureInfo.InvariantCulture) {
                 IgnoreBlankLines = false,
                 HasHeaderRecord = false,

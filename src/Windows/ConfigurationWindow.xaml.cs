@@ -15,16 +15,15 @@ namespace SidusisCoverage.Windows
     {
         private static readonly NLog.Logger logger = NLog.LogManager.GetCurrentClassLogger();
         private ConfigurationModel model = new ConfigurationModel();
-        private string fileDatabase = string.Empty;
         /// <summary>
         /// Takes the database file path. It is assigned to the model before the configuration and
         /// operator list are read. The model becomes the DataContext, so the XAML bindings
         /// (Operator, OperatorDefault) resolve against it.
         /// </summary>
-        public ConfigurationWindow(string fd)
+        public ConfigurationWindow(string databaseFile)
         {
             InitializeComponent();
-            model.DatabaseFile = fd;
+            model.DatabaseFile = databaseFile;
             this.DataContext = model;
             model.ConfigurationRead();
             model.Operator = model.OperatorItemsRead();
@@ -81,13 +80,13 @@ namespace SidusisCoverage.Windows
                 }
                 // The identifier is captured before the await so the success notice names the
                 // operator that was confirmed.
-                string tmp = model.OperatorDefault.IDENTYFIKATOR;
+                string identifier = model.OperatorDefault.IDENTYFIKATOR;
                 MessageDialogResult result = await this.ShowMessageAsync(this.Title,
-                    $"Czy zapisać dane operatora?\r\n{tmp}", MessageDialogStyle.AffirmativeAndNegative);
+                    $"Czy zapisać dane operatora?\r\n{identifier}", MessageDialogStyle.AffirmativeAndNegative);
                 if (result == MessageDialogResult.Affirmative)
                 {
                     await model.OperatorSave();
-                    NotificationShow(this.Title, $"Zapisano dane operatora {tmp}", NotificationType.Information);
+                    NotificationShow(this.Title, $"Zapisano dane operatora {identifier}", NotificationType.Information);
                 }
             }
             catch (Exception ex)
@@ -103,7 +102,7 @@ namespace SidusisCoverage.Windows
                 // The identifier must be captured before deleting. Clearing the ComboBox selection
                 // below pushes null back into OperatorDefault through the SelectedItem binding, so
                 // it cannot be read afterwards.
-                string tmp = model.OperatorDefault.IDENTYFIKATOR;
+                string identifier = model.OperatorDefault.IDENTYFIKATOR;
                 MessageDialogResult result = await this.ShowMessageAsync(this.Title,
                     $"Usunąć operatora ?\r\n{model.OperatorDefault.IDENTYFIKATOR}", MessageDialogStyle.AffirmativeAndNegative);
                 if (result == MessageDialogResult.Affirmative)
@@ -111,7 +110,7 @@ namespace SidusisCoverage.Windows
                     await model.OperatorDelete();
                     // Clears the selection so the ComboBox no longer points at the removed record.
                     cbOperatorSelected.SelectedItem = null;
-                    NotificationShow(this.Title, $"Usunięto operatora {tmp}", NotificationType.Information);
+                    NotificationShow(this.Title, $"Usunięto operatora {identifier}", NotificationType.Information);
                 }
             }
             catch (Exception ex)

@@ -17,9 +17,8 @@ namespace SidusisCoverage.Utils.ConverterCsv
 
         public override string ConvertToString(object value, IWriterRow row, CsvHelper.Configuration.MemberMapData memberMapData)
         {
-            if (value is decimal)
+            if (value is decimal decimalValue)
             {
-                var decimalValue = (decimal)value;
                 // Invariant culture keeps the dot separator regardless of the machine locale.
                 return decimalValue == 0m
                     ? string.Empty

@@ -15,8 +15,7 @@ namespace SidusisCoverage.Utils.ConverterCsv
                 return text;
 
 			// Non-numeric text or values beyond Int32 throw here; e.g. "12345" becomes "0012345".
-			var obj = Convert.ToInt32(text);
-			return string.Format("{0:0000000}", obj);
+			return string.Format("{0:0000000}", Convert.ToInt32(text));
 		}
 	}
 }

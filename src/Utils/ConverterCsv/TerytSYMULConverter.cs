@@ -14,8 +14,7 @@ namespace SidusisCoverage.Utils.ConverterCsv
                 return text;
 
 			// Shorter numbers are zero-padded, e.g. "42" becomes "00042"; non-numeric text throws.
-			var obj = Convert.ToInt32(text);
-			return string.Format("{0:00000}", obj);
+			return string.Format("{0:00000}", Convert.ToInt32(text));
 		}
 	}
 }
